@@ -1,0 +1,54 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Windows.Data;
+
+namespace Fenlato.UI.Framework.Converters
+{
+    public class EnumToDoubleConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            if (value == null)
+                return null;
+
+            // The value type must equal the enum Type passed as parameter; otherwise null.
+            if (value.GetType() != (Type)parameter)
+            {
+                return null;
+            }
+
+            // Unboxing to int throws for enums whose underlying type is not int.
+            return (double)((int)value);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            if (parameter == null)
+                return 0;
+
+            if (!((Type)parameter).IsEnum)
+                return 0;
+
+            if (value == null)
+                return 0;
+
+            if (!(value is double))
+                return 0;
+
+            // Fractions are truncated toward zero, e.g. 2.9 becomes 2.
+            int number = (int)(double)value;
+
+            var list = Enum.GetValues((Type)parameter).Cast<int>().ToList();
+            var list2 = Enum.GetNames((Type)parameter).ToList();
+
+            // Values and names are paired by position; a number matching no member gives -1 and
+            // the list access throws.
+            int ind = list.IndexOf((int)(double)value);
+
+            object enumObject = Enum.Parse((Type)parameter, list2[ind]);
+
+            return enumObject;
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Globalization;
+using System.Linq;
+using System.Windows.Data;
+
+namespace Fenlato.UI.Framework.Converters
+{
+    public class ValueWrapperCollectionToStringConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            if (value == null)
+                return "";
+
+            // Only an exact ObservableCollection<ValueWrapper<double>> is accepted; a subclass or
+            // any other collection type gives an empty string.
+            if (value.GetType() != typeof(ObservableCollection<ValueWrapper<double>>))
+                return "";
+
+            var stringable = ((ObservableCollection<ValueWrapper<double>>)value).Cast<ValueWrapper<double>>().Select(valueWrapper => valueWrapper.Value);
+            // Joins the wrapped values with a comma and space, e.g. 1.5, 2 and 3 give "1.5, 2, 3".
+            return String.Join(", ", stringable.ToArray());
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}
