@@ -1,10 +1,7 @@
-using BertUtilities;
-using ML_BertType;
 using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using System.Text;
-using static IXROREL.BERTERROR.structs;
 
 namespace IXROREL.BERT2
 {
