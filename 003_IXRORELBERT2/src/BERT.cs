@@ -620,6 +620,26 @@ namespace IXROREL.BERT2
         public bool PCIEavailibility;
     }
     /// <summary>
+    /// Noise injection settings: the noise line rate, the overall noise status, and per channel
+    /// (16) enable, level, TX pattern and burst rate.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct NoiseSettings
+    {
+        [MarshalAs(UnmanagedType.R8)]
+        public double NoiseLinerate;
+        [MarshalAs(UnmanagedType.I1)]
+        public bool NoiseStatus;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16, ArraySubType = UnmanagedType.I1)]
+        public bool[] NoiseChannelEnabled;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16, ArraySubType = UnmanagedType.I4)]
+        public int[] NoiseLevel;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16, ArraySubType = UnmanagedType.I4)]
+        public PATTERN[] txPatternNoise;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16, ArraySubType = UnmanagedType.R8)]
+        public double[] burstRate;
+    }
+    /// <summary>
     /// Numbering differs from the adapter enums: OSFP is 0 here but 2 in ADAPTERTYPEVALUES.
     /// </summary>
     public enum DAUGHTERCARD : int

@@ -362,6 +362,49 @@ namespace IXROREL.BERT2
         OSFP_ADA_MODPRS_H = 0x4,
         OSFP_ADA_INT_H = 0x8
     }
+    /// <summary>
+    /// Test patterns. Members count up from 0 in the bit order of SupportedTXPatternFLAGS, so bit i
+    /// of a pattern option word is the i-th value; AUTODETECT comes last and is for receive only.
+    /// </summary>
+    public enum PATTERN : int
+    {
+        PRBS7,
+        PRBS9_4,
+        PRBS9_5,
+        PRBS11,
+        PRBS13,
+        PRBS15,
+        PRBS16,
+        PRBS23,
+        PRBS31,
+        PRBS58,
+        USERDEFINED,
+        JP083B,
+        LIN,
+        CJT,
+        SSPRQ,
+        SQ16,
+        SQ32,
+        IEEE2,
+        IEEE4,
+        OIFCEI,
+        AUTODETECT
+    }
+    /// <summary>
+    /// Error insertion patterns, in the bit order of NRZErrorInsertionFLAGS and
+    /// PAMErrorInsertionFLAGS: bit i of an error insertion word is the i-th value.
+    /// </summary>
+    public enum ERRORPATTERN : int
+    {
+        BIT0,
+        BIT1,
+        BIT01,
+        MSBS,
+        LSBS,
+        ALL,
+        WALK,
+        WALK3
+    }
     #endregion SecSharpEnums
 
     #region Structs
@@ -492,6 +535,215 @@ namespace IXROREL.BERT2
         /// Indicates whether AUX1 Pin is TEC_CURRENT or TEC_CURRENT FAULT only for CPRI transceivers.
         /// </summary>
         public bool AUX1_isTEC;
+    }
+    /// <summary>
+    /// BER counters of one channel at one instant, one column each of MEASUREMENTSCONTROL's BER group.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct BERData
+    {
+        [MarshalAs(UnmanagedType.I4)]
+        public int channel;
+        /// <summary>
+        /// Seconds since the capture loop started.
+        /// </summary>
+        [MarshalAs(UnmanagedType.R8)]
+        public double Time;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong ToTalBitCount;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong BitCount;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong ErrorCount;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong AccumulatedErrorCount;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong ErrorCount_MSB;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong AccumulatedErrorCount_MSB;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong ErrorCount_LSB;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong AccumulatedErrorCount_LSB;
+        [MarshalAs(UnmanagedType.R8)]
+        public double BER_Interval;
+        [MarshalAs(UnmanagedType.R8)]
+        public double BER_Realtime;
+        [MarshalAs(UnmanagedType.R8)]
+        public double BER_MSB_Interval;
+        [MarshalAs(UnmanagedType.R8)]
+        public double BER_MSB_Realtime;
+        [MarshalAs(UnmanagedType.R8)]
+        public double BER_LSB_Interval;
+        [MarshalAs(UnmanagedType.R8)]
+        public double BER_LSB_Realtime;
+    }
+    /// <summary>
+    /// Hardware FEC counters, the FEC COUNT group of MEASUREMENTSCONTROL, instant and accumulated.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct RealFECData
+    {
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong FEC_Skew;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong FEC_Corrected_Ones_Interval;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong FEC_Corrected_Zeros_Interval;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong FEC_ErrorCount_Interval;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong FEC_Symbol_ErrorCount_Interval;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong FEC_CorrectedBitCount_Interval;
+        [MarshalAs(UnmanagedType.R8)]
+        public double FEC_Symbol_ErrorRate_Interval;
+        [MarshalAs(UnmanagedType.R8)]
+        public double FEC_CorrectedBitRate_Interval;
+        [MarshalAs(UnmanagedType.R8)]
+        public double FEC_Frame_ErrorRate_Interval;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong FEC_CW_UnCorrectedCount_Interval;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong FEC_CW_CorrectedCount_Interval;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong FEC_CW_ProcessedCount_Interval;
+        [MarshalAs(UnmanagedType.R8)]
+        public double FEC_CW_UncorrectedErrorRate_Interval;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong AccumulatedFEC_Corrected_Ones;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong AccumulatedFEC_Corrected_Zeros;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong AccumulatedFEC_ErrorCount;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong AccumulatedFEC_Symbol_ErrorCount;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong AccumulatedFEC_CorrectedBitCount;
+        [MarshalAs(UnmanagedType.R8)]
+        public double AveragedFEC_Symbol_ErrorRate;
+        [MarshalAs(UnmanagedType.R8)]
+        public double AveragedFEC_CorrectedBitRate;
+        [MarshalAs(UnmanagedType.R8)]
+        public double AveragedFEC_Frame_ErrorRate;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong AccumulatedFEC_CW_UnCorrectedCount;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong AccumulatedFEC_CW_CorrectedCount;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong AccumulatedFEC_CW_ProcessedCount;
+        [MarshalAs(UnmanagedType.R8)]
+        public double AccumulatedFEC_CW_UncorrectedErrorRate;
+    }
+    /// <summary>
+    /// Emulated FEC counters: the twelve PAM4 symbol transitions (0 to 1, 0 to 2 ... 3 to 2),
+    /// corrected bit errors, blocks and saturated symbol errors, instant and accumulated.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct EmulatorFECData
+    {
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 12, ArraySubType = UnmanagedType.U8)]
+        public ulong[] FEC_SymbolCount;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong FEC_CorrectedBitError;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong FEC_BlockCount;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong FEC_SaturatedSymbolError;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 12, ArraySubType = UnmanagedType.U8)]
+        public ulong[] AccumulatedFEC_SymbolCount;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong AccumulatedFEC_CorrectedBitError;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong AccumulatedFEC_BlockCount;
+        [MarshalAs(UnmanagedType.U8)]
+        public ulong AccumulatedFEC_SaturatedSymbolError;
+    }
+    /// <summary>
+    /// Per-symbol error counts of the chip's FEC, in the SERData shape.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct VegaFECData
+    {
+        public SERData serData;
+    }
+    /// <summary>
+    /// One jitter-tolerance point: BER, amplitude, frequency, margin and result.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct JtolData
+    {
+        [MarshalAs(UnmanagedType.R8)]
+        public double JTOLBer;
+        [MarshalAs(UnmanagedType.R8)]
+        public double JTOLAmplitude;
+        [MarshalAs(UnmanagedType.R8)]
+        public double JTOLFrequency;
+        [MarshalAs(UnmanagedType.R8)]
+        public double JTOLMargin;
+        [MarshalAs(UnmanagedType.R8)]
+        public double JTOL;
+    }
+    /// <summary>
+    /// One interference-tolerance point: BER, noise, margin and result.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct ItolData
+    {
+        [MarshalAs(UnmanagedType.R8)]
+        public double ITOLBer;
+        [MarshalAs(UnmanagedType.R8)]
+        public double ITOLNoise;
+        [MarshalAs(UnmanagedType.R8)]
+        public double ITOLMargin;
+        [MarshalAs(UnmanagedType.R8)]
+        public double ITOL;
+    }
+    /// <summary>
+    /// Histogram of one channel: 256 bins of sample counts over the signal's vertical range.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct HistogramData
+    {
+        [MarshalAs(UnmanagedType.I4)]
+        public int channel;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 256, ArraySubType = UnmanagedType.U4)]
+        public uint[] values;
+    }
+    /// <summary>
+    /// What the transceiver setters set, per channel (16), with the module's CMIS and line modes.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct TransceiverConfigurationSettings
+    {
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16, ArraySubType = UnmanagedType.I1)]
+        public bool[] TX_OutputDisable;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16, ArraySubType = UnmanagedType.I1)]
+        public bool[] TX_DataPathDeInit;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16, ArraySubType = UnmanagedType.I1)]
+        public bool[] TX_ForceSquelch;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16, ArraySubType = UnmanagedType.I1)]
+        public bool[] TX_SquelchDisable;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16, ArraySubType = UnmanagedType.I1)]
+        public bool[] TX_PolarityFlip;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16, ArraySubType = UnmanagedType.I4)]
+        public int[] TX_InputEqualization;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16, ArraySubType = UnmanagedType.I1)]
+        public bool[] RX_OutputDisable;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16, ArraySubType = UnmanagedType.I1)]
+        public bool[] RX_SquelchDisable;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16, ArraySubType = UnmanagedType.I1)]
+        public bool[] RX_PolarityFlip;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16, ArraySubType = UnmanagedType.I4)]
+        public int[] RX_PreCursor;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16, ArraySubType = UnmanagedType.I4)]
+        public int[] RX_PostCursor;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16, ArraySubType = UnmanagedType.I4)]
+        public RX_AMPLITUDE[] RX_AMPLITUDE;
+        [MarshalAs(UnmanagedType.I4)]
+        public int CMISMode;
+        [MarshalAs(UnmanagedType.I4)]
+        public int LineMode;
     }
     #endregion Structs
 

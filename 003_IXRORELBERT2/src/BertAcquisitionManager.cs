@@ -757,7 +757,7 @@ namespace IXROREL.BERT2
         /// <param name="output">array of HistogramData </param>
         /// <returns>BERTMGR_STATUS value which shows whether the procedure was succesful or failed</returns>
         [return: MarshalAs(UnmanagedType.I4)]
-        public static extern BERTMGR_STATUS apiGetHistogramData(IntPtr inst, ushort enabledChannels, HistogramData[] output);
+        public static extern BERTMGR_STATUS apiGetHistogramData(IntPtr inst, ushort enabledChannels, [In, Out] HistogramData[] output);
 
 
         [DllImport(DLLPATH,

@@ -293,7 +293,15 @@ namespace IXROREL.BERT2
     public enum FECtypeFLAGS
     {
         FWOPTFLAG_HWbasedFEC = 1,
-        FWOPTFLAG_EmulatorbasedFEC = 2
+        FWOPTFLAG_EmulatorbasedFEC = 2,
+        /// <summary>
+        /// Only one FEC kind at a time.
+        /// </summary>
+        SINGULAR = 0,
+        /// <summary>
+        /// Both FEC kinds at once.
+        /// </summary>
+        SIMLTANEOUS = 3
     };
 
     /// <summary>
@@ -302,7 +310,15 @@ namespace IXROREL.BERT2
     public enum FEClinkFLAGS
     {
         FWOPTFLAG_FEClink = 1,
-        FWOPTFLAG_FECperChannel = 2
+        FWOPTFLAG_FECperChannel = 2,
+        /// <summary>
+        /// The links are set up by the board alone.
+        /// </summary>
+        AUTOCONFIG = 0,
+        /// <summary>
+        /// The user chooses one link or per channel.
+        /// </summary>
+        USERCONFIG = 3
     };
 
     /// <summary>
@@ -529,6 +545,17 @@ namespace IXROREL.BERT2
         /// <summary>
         /// Repetition is one unsigned byte, so the count is 0 to 255.
         /// </summary>
+        [MarshalAs(UnmanagedType.U1)]
+        public byte Repetition;
+    };
+
+    /// <summary>
+    /// The 128-bit counterpart of FixedPatternDefinition: the pattern as two 64-bit words, then
+    /// the one-byte repetition.
+    /// </summary>
+    public struct FixedPatternDoubleDefinition {
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 2, ArraySubType = UnmanagedType.U8)]
+        public ulong[] Pattern;
         [MarshalAs(UnmanagedType.U1)]
         public byte Repetition;
     };
