@@ -44,7 +44,7 @@ namespace Fenlato.UI.Framework
         /// <summary>
         /// Defaults to Cancel, so a dialog closed without pressing a button reports Cancel.
         /// </summary>
-        public DialogResult Result { get; set; } = DialogResult.Cancel;
+        public DialogResult Result { get; set; } = Fenlato.UI.Framework.DialogResult.Cancel;
 
         #endregion
 

@@ -1,4 +1,3 @@
-using Fenlato.Backup.Core.UI.Input;
 using System;
 using System.Globalization;
 using System.Windows.Data;
