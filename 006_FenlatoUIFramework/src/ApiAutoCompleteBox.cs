@@ -150,7 +150,7 @@ namespace Fenlato.UI.Framework
             _httpClient = new HttpClient();
         }
 
-        public Thickness CornerRadius { get => (Thickness)GetValue(CornerRadiusProperty); set => SetValue(CornerRadiusProperty, value); }
+        public CornerRadius CornerRadius { get => (CornerRadius)GetValue(CornerRadiusProperty); set => SetValue(CornerRadiusProperty, value); }
 
         new public void SelectAll()
         {

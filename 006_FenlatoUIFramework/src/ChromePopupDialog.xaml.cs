@@ -4,32 +4,17 @@ using System.Windows.Controls;
 namespace Fenlato.UI.Framework
 {
     /// <summary>
-    /// The properties below are registered on ChromeWindow with owner type ChromeWindow and default
-    /// to false; registering the same names elsewhere on ChromeWindow would throw when this type
-    /// initializes.
+    /// A ChromeWindow whose maximise and minimise buttons are hidden by default: it takes
+    /// ChromeWindow's own ShowMaximizeButton and ShowMinimizeButton with their defaults set to false.
     /// </summary>
     public class ChromePopupDialog : ChromeWindow
     {
+        static ChromePopupDialog()
+        {
+            ShowMaximizeButtonProperty.OverrideMetadata(typeof(ChromePopupDialog), new FrameworkPropertyMetadata(false));
+            ShowMinimizeButtonProperty.OverrideMetadata(typeof(ChromePopupDialog), new FrameworkPropertyMetadata(false));
+        }
+
         public ChromePopupDialog() { }
-        private bool ShowMaximizeButton
-        {
-            get { return (bool)GetValue(ShowMaximizeButtonProperty); }
-            set { SetValue(ShowMaximizeButtonProperty, value); }
-        }
-
-        private bool ShowMinimizeButton
-        {
-            get { return (bool)GetValue(ShowMinimizeButtonProperty); }
-            set { SetValue(ShowMinimizeButtonProperty, value); }
-        }
-
-
-        private static readonly DependencyProperty ShowMaximizeButtonProperty =
-            DependencyProperty.Register("ShowMaximizeButton", typeof(bool), typeof(ChromeWindow),
-                                        new PropertyMetadata(false));
-
-        private static readonly DependencyProperty ShowMinimizeButtonProperty =
-            DependencyProperty.Register("ShowMinimizeButton", typeof(bool), typeof(ChromeWindow),
-                                        new PropertyMetadata(false));
     }
 }

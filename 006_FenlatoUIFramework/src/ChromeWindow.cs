@@ -72,13 +72,9 @@ namespace Fenlato.UI.Framework
 				new PropertyMetadata(defaultValue: Brushes.White)
 			);
 
-		/// <summary>
-		/// Registered under the name "TitleBarProperty", so XAML or bindings that look up the name
-		/// "TitleBarHeight" will not find it; the CLR wrapper still works.
-		/// </summary>
 		public static readonly DependencyProperty TitleBarHeightProperty =
 			DependencyProperty.Register(
-				"TitleBarProperty",
+				"TitleBarHeight",
 				typeof(double),
 				typeof(ChromeWindow),
 				new PropertyMetadata(defaultValue: 32.0, propertyChangedCallback: TitleBarHeightPropertyChanged)

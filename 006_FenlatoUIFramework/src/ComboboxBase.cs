@@ -40,7 +40,7 @@ namespace Fenlato.UI.Framework
             IsEditableProperty = DependencyProperty.Register("IsEditable", typeof(bool), typeof(ComboboxBase));
             NotFoundTextProperty = DependencyProperty.Register("NotFoundText", typeof(string), typeof(ComboboxBase));
             // Defaults to true, so the input is shown unless turned off.
-            InputVisibleProperty = DependencyProperty.Register("InputVisible", typeof(bool), typeof(EnumCombobox), new PropertyMetadata(true));
+            InputVisibleProperty = DependencyProperty.Register("InputVisible", typeof(bool), typeof(ComboboxBase), new PropertyMetadata(true));
             InputTypeProperty = DependencyProperty.Register("InputType", typeof(Input), typeof(ComboboxBase));
             EnabledLabelsBrushProperty = DependencyProperty.Register("EnabledLabelsBrush",typeof(Brush), typeof(ComboboxBase)); ;
             DisabledLabelsBrushProperty = DependencyProperty.Register("DisabledLabelsBrush", typeof(Brush), typeof(ComboboxBase)); ;

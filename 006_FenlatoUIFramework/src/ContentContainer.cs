@@ -69,7 +69,7 @@ namespace Fenlato.UI.Framework
             FloatWidthProperty = DependencyProperty.Register("FloatWidth", typeof(double), typeof(ContentContainer));
             FloatHeightProperty = DependencyProperty.Register("FloatHeight", typeof(double), typeof(ContentContainer));
             HeaderProperty = DependencyProperty.Register("Header", typeof(string), typeof(ContentContainer), new PropertyMetadata());
-            HeaderVisibileProperty = DependencyProperty.Register("HeaderVisibile", typeof(bool), typeof(ContentContainer), new PropertyMetadata());
+            HeaderVisibileProperty = DependencyProperty.Register("HeaderVisible", typeof(bool), typeof(ContentContainer), new PropertyMetadata());
             ElementToWatchProperty = DependencyProperty.Register("ElementToWatch", typeof(FrameworkElement), typeof(ContentContainer));
             ElementToWatchMinSizeProperty = DependencyProperty.Register("ElementToWatchMinSize", typeof(double), typeof(ContentContainer));
             OrientationProperty = DependencyProperty.Register("Orientation", typeof(Orientation), typeof(ContentContainer), new PropertyMetadata(orientationChangedCallback));
@@ -80,9 +80,7 @@ namespace Fenlato.UI.Framework
             PopupVisibleProperty = DependencyProperty.Register("PopupVisible", typeof(bool), typeof(ContentContainer), new PropertyMetadata(false, popupVisibleChangedCallback));
             IsContentVisibleInHostProperty = DependencyProperty.Register("IsContentVisibleInHost", typeof(bool), typeof(ContentContainer), new PropertyMetadata(true));
             IsContentHiddenProperty = DependencyProperty.Register("IsContentHidden", typeof(bool), typeof(ContentContainer));
-            // The owner type here is DropDownButton, not this class, so this Content property is
-            // registered against that type.
-            ContentProperty = DependencyProperty.Register("Content", typeof(FrameworkElement), typeof(DropDownButton));
+            ContentProperty = DependencyProperty.Register("Content", typeof(FrameworkElement), typeof(ContentContainer));
             ContentContainerForeBrushProperty = DependencyProperty.Register("ContentContainerForeBrush", typeof(Brush), typeof(ContentContainer));
             ContentContainerBackgroundBrushProperty = DependencyProperty.Register("ContentContainerBackgroundBrush", typeof(Brush), typeof(ContentContainer));
             ContentContainerBordersBrushProperty = DependencyProperty.Register("ContentContainerBordersBrush", typeof(Brush), typeof(ContentContainer));

@@ -97,7 +97,7 @@ namespace Fenlato.UI.Framework
             SelectedIndexProperty = DependencyProperty.Register("SelectedIndex",typeof(int),typeof(DropDownButton), new PropertyMetadata(OnSelectedIndexPropertyChanged));
             // The name registered here differs from the CLR property name CollectionItemsSource,
             // so bindings that use the property name go through the wrapper only.
-            CollectionItemsSourceProperty = DependencyProperty.Register("CollectionItemSource",typeof(ObservableCollection<DropDownButtonItem>),typeof(DropDownButton));
+            CollectionItemsSourceProperty = DependencyProperty.Register("CollectionItemsSource",typeof(ObservableCollection<DropDownButtonItem>),typeof(DropDownButton));
             IconPathProperty = DependencyProperty.Register("IconPath",typeof(string), typeof(DropDownButton));
             CommandProperty = DependencyProperty.Register("Command", typeof(ICommand), typeof(DropDownButton));
             CommandParameterProperty = DependencyProperty.Register("CommandParameter", typeof(object), typeof(DropDownButton));

@@ -89,11 +89,8 @@ namespace Fenlato.UI.Framework
 
         IconType _iconType = IconType.None;
 
-        /// <summary>
-        /// The change is announced under the property name "Icon".
-        /// </summary>
         public IconType IconType { get => this._iconType; set { this._iconType = value;
-                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Icon"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("IconSource"));
             }
         }
 

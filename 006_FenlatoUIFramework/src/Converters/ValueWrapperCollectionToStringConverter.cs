@@ -13,9 +13,9 @@ namespace Fenlato.UI.Framework.Converters
             if (value == null)
                 return "";
 
-            // Only an exact ObservableCollection<ValueWrapper<double>> is accepted; a subclass or
-            // any other collection type gives an empty string.
-            if (value.GetType() != typeof(ObservableCollection<ValueWrapper<double>>))
+            // An ObservableCollection<ValueWrapper<double>> or a subclass of it, such as the
+            // AsyncObservableCollection of NumericCollectionEditorCB; anything else gives "".
+            if (!(value is ObservableCollection<ValueWrapper<double>>))
                 return "";
 
             var stringable = ((ObservableCollection<ValueWrapper<double>>)value).Cast<ValueWrapper<double>>().Select(valueWrapper => valueWrapper.Value);
