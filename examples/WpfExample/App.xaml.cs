@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace WpfExample
+{
+    public partial class App : Application
+    {
+    }
+}
