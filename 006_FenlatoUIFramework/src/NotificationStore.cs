@@ -18,13 +18,10 @@ namespace Fenlato.UI.Framework
             wrapper.Timer.Start();
         }
 
-        public void Remove(AlertWrapper wrapper)
+        private void Remove(AlertWrapper wrapper)
         {
             wrapper.Timer?.Dispose();
-            lock (Alerts)
-            {
-                Alerts.Remove(wrapper);
-            }
+            Alerts.Remove(wrapper);
         }
 
         public void Remove(Alert alert)
