@@ -871,9 +871,10 @@ EXPORT int mlbertmgr_GetAvailableBERData(void *inst, MeasurementsData *data)
         BERData *b = &m->berData;
         memset(m, 0, sizeof *m);
         double elapsed = t - in->berStart;
-        uint64_t bits = lane_locked(in, ch) ? in->berLastBits[ch] + (uint64_t)(bit_rate(in) * (t - in->berLastTime[ch])) : in->berLastBits[ch];
-        uint64_t errors = (uint64_t)(floor(in->insertedErrors[ch]) - in->berErrorsAtStart[ch]);
-        if (!lane_locked(in, ch)) errors = in->berLastErrors[ch];
+        /* An unlocked lane counts nothing more until it locks again. */
+        int locked = lane_locked(in, ch);
+        uint64_t bits = in->berLastBits[ch] + (locked ? (uint64_t)(bit_rate(in) * (t - in->berLastTime[ch])) : 0);
+        uint64_t errors = locked ? (uint64_t)(floor(in->insertedErrors[ch]) - in->berErrorsAtStart[ch]) : in->berLastErrors[ch];
         b->channel = ch;
         b->Time = elapsed;
         b->ToTalBitCount = bits;
