@@ -33,6 +33,7 @@ namespace Client.Tests
 
             Assert.True(bert.Disconnect());
             Assert.Throws<BertAcquisitionManagerException>(() => bert.GetBoardInformation());
+            BertAcquisitionManager.destroySelriRaManagery(BertAcquisitionManager.createSelriRaManager());
         }
 
         [Fact]
@@ -119,6 +120,9 @@ namespace Client.Tests
             Assert.True(c.txInvert[3]);
             Assert.Equal(PATTERN.PRBS13, c.rxPattern[3]);
             Assert.Equal(0xF0F0UL, c.UserDefinedPattern[3].Pattern1.Pattern);
+            bert.SetUserDefinedPatternDouble(4, new UserDefinedPatternDoubleDefinition { Pattern1 = new FixedPatternDoubleDefinition { Pattern = new[] { 1UL, 2UL }, Repetition = 3 } });
+            bert.setTXPattern(4, Pattern(PATTERN.USERDEFINED));
+            Assert.Equal(new[] { 1UL, 2UL }, bert.GetActiveConfiguration().UserDefinedPatternDouble[4].Pattern1.Pattern);
 
             var tx = bert.ApplyToAllTxChannels(new ConfigurationSettingForAllTX { Pattern = PATTERN.PRBS7, Enable = true, amplitude = 500, errorState = true, errorRate = 3e-4 }, false);
             Assert.Equal(1.0 / 3333, tx.actualErrorRate, 12);
@@ -243,6 +247,15 @@ namespace Client.Tests
             var r = RunBer(bert, 1 << 2, 200).Single().berData;
             Assert.InRange(r.BER_Realtime, 0.9e-6, 1.1e-6);
             Assert.Equal(r.AccumulatedErrorCount, r.AccumulatedErrorCount_MSB + r.AccumulatedErrorCount_LSB);
+
+            // Errors inserted while the lane is unlocked are not counted once it locks again.
+            bert.StartBERCaptureLoop(1 << 2);
+            bert.setRXPattern(2, Pattern(PATTERN.PRBS7));
+            Thread.Sleep(400); bert.GetAvailableBERData();
+            bert.setRXPattern(2, Pattern(PATTERN.PRBS31));
+            Thread.Sleep(200);
+            Assert.InRange(bert.GetAvailableBERData().Single().berData.BER_Realtime, 0.9e-6, 1.1e-6);
+            bert.StopBER();
 
             int counter = 0;
             Assert.True(bert.GetInsertionCounter(ref counter, false));

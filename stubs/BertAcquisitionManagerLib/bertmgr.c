@@ -189,6 +189,11 @@ EXPORT void *mlbertmgr_createInstance(void)
     return in;
 }
 
+EXPORT void mlbertmgr_destroyInstance(void *inst)
+{
+    free(inst);
+}
+
 EXPORT int mlbertmgr_openConnection(void *inst, const char *address)
 {
     Instance *in = (Instance *)inst;
@@ -537,15 +542,6 @@ EXPORT int mlbertmgr_getRxStatus(void *inst, int32_t channel, int32_t *enabled)
     return BERTMGR_SUCCESS;
 }
 
-static void keep_user_words(Instance *in, int channel, const PatternConfig *p)
-{
-    if (p->pattern == PAT_USERDEFINED) {
-        in->cfg.UserDefinedPatternDouble[channel].Pattern1.Pattern[0] = p->userDefined[0];
-        in->cfg.UserDefinedPatternDouble[channel].Pattern1.Pattern[1] = p->userDefined[1];
-        in->cfg.UserDefinedPatternDouble[channel].Pattern1.Repetition = (uint8_t)p->repetition;
-    }
-}
-
 EXPORT int mlbertmgr_setTxPattern(void *inst, int32_t channel, PatternConfig p, int32_t applyConfig)
 {
     INST
@@ -554,7 +550,6 @@ EXPORT int mlbertmgr_setTxPattern(void *inst, int32_t channel, PatternConfig p, 
     if (p.pattern < 0 || p.pattern >= PAT_AUTODETECT) return BERTMGR_INVALID_INPUT;
     in->cfg.txPattern[channel] = p.pattern;
     in->cfg.txInvert[channel] = p.invert != 0;
-    keep_user_words(in, channel, &p);
     return BERTMGR_SUCCESS;
 }
 
@@ -897,6 +892,7 @@ EXPORT int mlbertmgr_GetAvailableBERData(void *inst, MeasurementsData *data)
         in->berLastTime[ch] = t;
         in->berLastBits[ch] = bits;
         in->berLastErrors[ch] = errors;
+        if (!locked) in->berErrorsAtStart[ch] = floor(in->insertedErrors[ch]) - errors;
     }
     return n;
 }
