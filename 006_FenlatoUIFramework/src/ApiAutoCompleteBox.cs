@@ -69,10 +69,6 @@ namespace Fenlato.UI.Framework
         private readonly HttpClient _httpClient;
         private CancellationTokenSource _cts;
 
-        /// <summary>
-        /// Registered as CornerRadius, while the CLR wrapper below casts to Thickness; the wrapper
-        /// and the metadata must agree on one type.
-        /// </summary>
         public static readonly DependencyProperty CornerRadiusProperty =
             DependencyProperty.Register("CornerRadius", typeof(CornerRadius), typeof(ApiAutoCompleteBox),
                 new FrameworkPropertyMetadata(new CornerRadius(0), FrameworkPropertyMetadataOptions.AffectsRender));

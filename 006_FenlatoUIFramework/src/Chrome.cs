@@ -64,6 +64,8 @@ namespace Fenlato.UI.Framework
         {
           if (ItemsSource != null)
           {
+            CloseTab?.Invoke(this, new CloseTabEventArgs(ItemsSource.Cast<object>().ToList().IndexOf(item)));
+            (ItemsSource as IList)?.Remove(item);
           }
         },
         o => true);
@@ -190,6 +192,8 @@ namespace Fenlato.UI.Framework
       if (dependencyProperty != null)
       {
         dependencyProperty.AddValueChanged(_tabs, this.OnItemsSourceChanged);
+        if (_tabs.ItemsSource != null)
+          OnItemsSourceChanged(_tabs, EventArgs.Empty);
       }
 
       // Keyboard combination to cycle through tabs

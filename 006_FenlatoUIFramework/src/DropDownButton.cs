@@ -95,8 +95,6 @@ namespace Fenlato.UI.Framework
             // SelectedIndex holds an enumeration value taken from DropDownButtonItem.Index, not a
             // position in the list.
             SelectedIndexProperty = DependencyProperty.Register("SelectedIndex",typeof(int),typeof(DropDownButton), new PropertyMetadata(OnSelectedIndexPropertyChanged));
-            // The name registered here differs from the CLR property name CollectionItemsSource,
-            // so bindings that use the property name go through the wrapper only.
             CollectionItemsSourceProperty = DependencyProperty.Register("CollectionItemsSource",typeof(ObservableCollection<DropDownButtonItem>),typeof(DropDownButton));
             IconPathProperty = DependencyProperty.Register("IconPath",typeof(string), typeof(DropDownButton));
             CommandProperty = DependencyProperty.Register("Command", typeof(ICommand), typeof(DropDownButton));

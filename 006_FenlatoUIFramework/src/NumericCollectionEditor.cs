@@ -73,17 +73,31 @@ namespace Fenlato.UI.Framework
 
     private void _add_Click(object sender, RoutedEventArgs e)
     {
-      
+      int idx = _valuesList.SelectedIndex;
+      if (idx == -1)
+        ItemsSource.Add(0);
+      else
+        ItemsSource.Insert(idx + 1, ItemsSource[idx]);
     }
 
     private void _moveDown_Click(object sender, RoutedEventArgs e)
     {
-      
+      int idx = _valuesList.SelectedIndex;
+      if (idx == -1 || idx == ItemsSource.Count - 1)
+        return;
+
+      ItemsSource.Move(idx, idx + 1);
+      _valuesList.SelectedIndex = idx + 1;
     }
 
     private void _moveUp_Click(object sender, RoutedEventArgs e)
     {
-      
+      int idx = _valuesList.SelectedIndex;
+      if (idx <= 0)
+        return;
+
+      ItemsSource.Move(idx, idx - 1);
+      _valuesList.SelectedIndex = idx - 1;
     }
   }
 }

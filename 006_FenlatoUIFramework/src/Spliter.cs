@@ -126,6 +126,8 @@ namespace Fenlato.UI.Framework
 
             sp.Initialized -= HideableGridSplitter_Initialized;
             sp.Initialized += HideableGridSplitter_Initialized;
+            if (sp.IsInitialized)
+                HideableGridSplitter_Initialized(sp, System.EventArgs.Empty);
 
         }
 

@@ -90,6 +90,8 @@ namespace Fenlato.UI.Framework
             if (viewChangeNotifier != null)
             {
                 viewChangeNotifier.AddValueChanged(_tabs, OnItemsSourceChanged);
+                if (_tabs.ItemsSource != null)
+                    OnItemsSourceChanged(_tabs, EventArgs.Empty);
             }
 
             
