@@ -442,6 +442,7 @@ namespace Fenlato.UIUtilities.Chart
             }
 
 
+            UpdateAllLayers((uint)border.ActualWidth, (uint)border.ActualHeight);
             RedrawLayers((uint)border.ActualWidth, (uint)border.ActualHeight);
 
         }
@@ -1479,6 +1480,7 @@ namespace Fenlato.UIUtilities.Chart
             }
 
             AddSeriesLayer((uint)border.ActualWidth, (uint)border.ActualHeight, seriesName);
+            UpdateAllLayers((uint)border.ActualWidth, (uint)border.ActualHeight);
             RedrawLayers((uint)border.ActualWidth, (uint)border.ActualHeight);
 
         }

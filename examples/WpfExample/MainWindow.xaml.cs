@@ -31,7 +31,10 @@ namespace WpfExample
         private void LineWidth_ValueChanged(object source, ValueChangedEventArgs e)
         {
             if (!double.IsNaN(e.NewValue))
+            {
                 chart.LineWidth = e.NewValue;
+                chart.Redraw((uint)chart.PlotAreaWidth, (uint)chart.PlotAreaHeight);
+            }
         }
 
         private void MouseTool_SelectedItemChanged(object sender, SelectedItemChangedEventArgs e)
