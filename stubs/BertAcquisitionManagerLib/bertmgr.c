@@ -71,7 +71,7 @@ typedef struct {
     double berStart;
     double berLastTime[MAXCH];
     uint64_t berLastBits[MAXCH], berLastErrors[MAXCH];
-    double berErrorsAtStart[MAXCH];
+    double berErrorBaseline[MAXCH]; /* inserted errors not counted: those before the start or while unlocked */
     /* histograms */
     uint16_t histogramCaptured;
     /* calibration storage: per channel and mode */
@@ -842,7 +842,7 @@ EXPORT int mlbertmgr_StartBERCaptureLoop(void *inst, uint16_t channels)
     for (int ch = 0; ch < MAXCH; ch++) {
         in->berLastTime[ch] = t;
         in->berLastBits[ch] = in->berLastErrors[ch] = 0;
-        in->berErrorsAtStart[ch] = floor(in->insertedErrors[ch]);
+        in->berErrorBaseline[ch] = floor(in->insertedErrors[ch]);
     }
     return BERTMGR_SUCCESS;
 }
@@ -866,10 +866,11 @@ EXPORT int mlbertmgr_GetAvailableBERData(void *inst, MeasurementsData *data)
         BERData *b = &m->berData;
         memset(m, 0, sizeof *m);
         double elapsed = t - in->berStart;
-        /* An unlocked lane counts nothing more until it locks again. */
+        /* An unlocked lane counts nothing more until it locks again: its error baseline moves on. */
         int locked = lane_locked(in, ch);
+        if (!locked) in->berErrorBaseline[ch] = floor(in->insertedErrors[ch]) - in->berLastErrors[ch];
         uint64_t bits = in->berLastBits[ch] + (locked ? (uint64_t)(bit_rate(in) * (t - in->berLastTime[ch])) : 0);
-        uint64_t errors = locked ? (uint64_t)(floor(in->insertedErrors[ch]) - in->berErrorsAtStart[ch]) : in->berLastErrors[ch];
+        uint64_t errors = (uint64_t)(floor(in->insertedErrors[ch]) - in->berErrorBaseline[ch]);
         b->channel = ch;
         b->Time = elapsed;
         b->ToTalBitCount = bits;
@@ -892,7 +893,6 @@ EXPORT int mlbertmgr_GetAvailableBERData(void *inst, MeasurementsData *data)
         in->berLastTime[ch] = t;
         in->berLastBits[ch] = bits;
         in->berLastErrors[ch] = errors;
-        if (!locked) in->berErrorsAtStart[ch] = floor(in->insertedErrors[ch]) - errors;
     }
     return n;
 }
