@@ -55,7 +55,7 @@ namespace Fenlato.UI.Framework
         o =>
         {
           if (ItemsSource != null)
-            Items.Add(new object());
+            (ItemsSource as IList)?.Add(new object());
         },
         o => true);
 
@@ -66,6 +66,8 @@ namespace Fenlato.UI.Framework
           {
             CloseTab?.Invoke(this, new CloseTabEventArgs(ItemsSource.Cast<object>().ToList().IndexOf(item)));
             (ItemsSource as IList)?.Remove(item);
+            if (item == SelectedItem)
+              SelectedItem = ItemsSource.Cast<object>().FirstOrDefault();
           }
         },
         o => true);
