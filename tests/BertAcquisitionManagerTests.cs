@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Threading;
+using System.Threading.Tasks;
 using IXROREL.BERT2;
 using Xunit;
 
@@ -18,6 +20,18 @@ namespace Client.Tests
 
         internal static PatternConfig Pattern(PATTERN p) => new PatternConfig { pattern = p };
 
+        // A native call waits while another thread holds the manager's lock.
+        internal static void WaitsForTheLock(BertAcquisitionManager bert, Action call)
+        {
+            Task task;
+            lock (bert.syncLock)
+            {
+                task = Task.Run(call);
+                Assert.False(task.Wait(100));
+            }
+            task.Wait();
+        }
+
         [Fact]
         public void ConnectReadsBoardInformationAndDisconnects()
         {
@@ -25,6 +39,9 @@ namespace Client.Tests
             Assert.True(bert.InitializeInstance(new InstanceParams { SaveConfig = "cfg", SaveBathtub = "", SaveEye = "" }));
             BoardInfo info = bert.GetBoardInformation();
             Assert.Equal(bert.ReadBoardID(), info.deviceID);
+            // The native record ends with adapterType: no event field follows it.
+            Assert.Equal(48, Marshal.SizeOf(typeof(BoardInfo)));
+            WaitsForTheLock(bert, () => bert.GetBoardInformation());
             Assert.Equal("127.0.0.1", BoardInfo.getIPString(info.ipAddress));
             Assert.Equal("02::00::5E::00::00::01", info.GetMAC());
             Assert.Equal(20, info.GetSerialNumber().Length);
@@ -65,7 +82,7 @@ namespace Client.Tests
             Assert.True(bert.SetVGAgain(1, 1, 12, 1, false));
             Assert.True(bert.SetShallowLoopback(true, false));
             bert.setFECMode(FECMODE.FEC_100G_KP4_TO_KP2, FECPATTERN.FEC_Local_Fault, false);
-            bert.ConfigureFECLinks(0x0F, false, false);
+            WaitsForTheLock(bert, () => bert.ConfigureFECLinks(0x0F, false, false));
             bert.SetDaughterCardType(DAUGHTERCARD.QDD);
             bert.applyConfiguration();
             bert.commitConfig();
@@ -206,7 +223,7 @@ namespace Client.Tests
 
         static MeasurementsData[] RunBer(BertAcquisitionManager bert, ushort mask, int ms)
         {
-            bert.StartBERCaptureLoop(mask);
+            WaitsForTheLock(bert, () => bert.StartBERCaptureLoop(mask));
             Thread.Sleep(ms);
             var records = bert.GetAvailableBERData();
             bert.StopBER();

@@ -62,13 +62,12 @@ namespace Fenlato.UIUtilities.Chart
         private void drawLabels()
         {
             _grid.Children.Clear();
+            _grid.RowDefinitions.Clear();
 
             int braceRow = 0;
 
             if (AxisModel.ShowUnitBar)
             {
-                // Rows are added again on every redraw, so the row count grows each time the unit
-                // bar is shown.
                 _grid.RowDefinitions.Add(new RowDefinition() { Height = new GridLength(0, GridUnitType.Auto) });
                 _grid.RowDefinitions.Add(new RowDefinition() { Height = new GridLength(0, GridUnitType.Auto) });
 
@@ -195,7 +194,7 @@ namespace Fenlato.UIUtilities.Chart
                 {
                     // Near the right edge the label is shifted left by the overflow plus half its
                     // width.
-                    pixels -= pixels2 + formattedText.Width / 2;
+                    pixels += pixels2 - formattedText.Width / 2;
                     pixels2 = 0;
                 }
                 label1.Margin = new Thickness(pixels, 0, pixels2, 0);

@@ -63,6 +63,7 @@ namespace Fenlato.UIUtilities.Chart
         private void drawLabels()
         {
             _grid.Children.Clear();
+            _grid.ColumnDefinitions.Clear();
             // Roughly one tick slot per 60 pixels of height.
             double height = ActualHeight / 60;
             double delta = (double)(_maximum - _minimum);
@@ -72,8 +73,6 @@ namespace Fenlato.UIUtilities.Chart
             int axisColumn = 0;
             if (AxisModel.ShowUnitBar)
             {
-                // Columns are added again on every redraw, so the column count grows each time the
-                // unit bar is shown.
                 _grid.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLength(0, GridUnitType.Auto) });
                 _grid.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLength(0, GridUnitType.Auto) });
 

@@ -296,8 +296,13 @@ namespace Fenlato.UIUtilities.Chart
                 if (series._zooming)
                 {
 
+                    // A click without a drag ends the zoom with nothing to zoom into.
                     if ((series._endZoomX == series._startZoomX) || (series._endZoomY == series._startZoomY))
-                        return;
+                    {
+                        zoomBox.Visibility = Visibility.Hidden;
+                        series._zooming = false;
+                        continue;
+                    }
 
                     //Invert screen coord.
                     series._endZoomY = (int)border.ActualHeight - series._endZoomY;
@@ -1375,7 +1380,9 @@ namespace Fenlato.UIUtilities.Chart
                     series.ZoomedDataDeltaY = maxY - minY;
                     graph.SetZoom(series.SeriesName, minX, minY, maxX, maxY, maxX - minX, maxY - minY);
                 }
-
+                // Every visible series now shows the new range, so their cached layers are
+                // rendered again.
+                UpdateAllLayers((uint)border.ActualWidth, (uint)border.ActualHeight);
             }
             else 
             {
@@ -1416,8 +1423,8 @@ namespace Fenlato.UIUtilities.Chart
             if (zoomedOutBeforeUpdate )
                 ResetZoom(); // in case it was resetted before, or the ranges got changed in the meantime!
 
-            // Only the changed series is rendered again; the cached layers of the other series are
-            // reused in the merge.
+            // The changed series is rendered again; the cached layers of the other series are
+            // reused in the merge unless the range was reset above.
             AddSeriesLayer((uint)border.ActualWidth, (uint)border.ActualHeight, seriesName);
             RedrawLayers((uint)border.ActualWidth, (uint)border.ActualHeight);
         }

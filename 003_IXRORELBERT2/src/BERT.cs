@@ -51,10 +51,13 @@ namespace IXROREL.BERT2
             set
             {
                 _adapterType = value;
-                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(adapterType)));
+                propertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(adapterType)));
             }
         }
-        public event PropertyChangedEventHandler PropertyChanged;
+        // The handlers are kept in a static field, so that no delegate field joins the native
+        // layout after adapterType.
+        static PropertyChangedEventHandler propertyChanged;
+        public event PropertyChangedEventHandler PropertyChanged { add { propertyChanged += value; } remove { propertyChanged -= value; } }
 
         public static string getIPString(uint ipValue)
         {

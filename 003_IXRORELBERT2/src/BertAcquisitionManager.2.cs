@@ -320,7 +320,7 @@ namespace IXROREL.BERT2
         /// two-element inline array.
         /// </summary>
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 2)]
-        private ulong[] userDefined;
+        public ulong[] userDefined;
         [MarshalAs(UnmanagedType.I4)]
         public int repetition;
     }

@@ -2867,7 +2867,12 @@ namespace IXROREL.BERT2
         public BoardInfo GetBoardInformation()
         {
             BoardInfo info = new BoardInfo();
-            if (apiGetInfo(mlbertmgr, ref info) != BERTMGR_STATUS.BERTMGR_SUCCESS)
+            BERTMGR_STATUS retStatus;
+            lock (syncLock)
+            {
+                retStatus = apiGetInfo(mlbertmgr, ref info);
+            }
+            if (retStatus != BERTMGR_STATUS.BERTMGR_SUCCESS)
             {
                 throw new BertAcquisitionManagerException();
             }
@@ -2880,7 +2885,12 @@ namespace IXROREL.BERT2
         /// <param name="channels">channel mask bitmap. eg: 0001-1ch, 0011-2ch</param>
         public void StartBERCaptureLoop(UInt16 channels)
         {
-            if (apiStartBERCaptureLoop(mlbertmgr, channels) != BERTMGR_STATUS.BERTMGR_SUCCESS)
+            BERTMGR_STATUS retStatus;
+            lock (syncLock)
+            {
+                retStatus = apiStartBERCaptureLoop(mlbertmgr, channels);
+            }
+            if (retStatus != BERTMGR_STATUS.BERTMGR_SUCCESS)
             {
                 throw new BERException();
             }
@@ -3838,7 +3848,12 @@ namespace IXROREL.BERT2
         /// <param name="applyConfig">True or False whether to enable TX and RX DSP path or not</param>
         public void ConfigureFECLinks(ushort channels, bool skipReset, bool applyConfig)
         {
-            if (apiConfigureFECLinks(mlbertmgr, channels, skipReset, applyConfig) != BERTMGR_STATUS.BERTMGR_SUCCESS)
+            BERTMGR_STATUS retStatus;
+            lock (syncLock)
+            {
+                retStatus = apiConfigureFECLinks(mlbertmgr, channels, skipReset, applyConfig);
+            }
+            if (retStatus != BERTMGR_STATUS.BERTMGR_SUCCESS)
             {
                 throw new ConfigurationException();
             }

@@ -244,9 +244,7 @@ EXPORT int mlbertmgr_boardIdReader(void *inst, uint16_t *bid)
 EXPORT int mlbertmgr_getInfo(void *inst, BoardInfo *board)
 {
     INST
-    void *handler = board->propertyChanged;
     *board = in->board;
-    board->propertyChanged = handler;
     return BERTMGR_SUCCESS;
 }
 

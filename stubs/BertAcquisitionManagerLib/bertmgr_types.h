@@ -138,7 +138,6 @@ typedef struct {
     uint8_t serialNumber[10];
     bool8 bootloader_flag, isAdapterMode;
     int32_t adapterType;
-    void *propertyChanged; /* the struct's event field, marshalled as a function pointer */
 } BoardInfo;
 
 typedef struct {
