@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Specialized;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -50,6 +51,22 @@ namespace Fenlato.UI.Framework
             // Each call adds another IsExpandedChanged handler to every item, so a repeated
             // template application attaches the collapse logic more than once.
             foreach (var item in Items)
+            {
+                if (item is ExpandableContentControl ecc)
+                {
+                    HookExpansionBehavior(ecc);
+                }
+            }
+        }
+
+        // Sections added once the template is applied, in code or through a bound source, are
+        // hooked here; OnApplyTemplate hooks the ones that were there before.
+        protected override void OnItemsChanged(NotifyCollectionChangedEventArgs e)
+        {
+            base.OnItemsChanged(e);
+            if (VisualChildrenCount == 0)
+                return;
+            foreach (var item in e.Action == NotifyCollectionChangedAction.Reset ? Items : e.NewItems ?? new object[0])
             {
                 if (item is ExpandableContentControl ecc)
                 {

@@ -340,11 +340,12 @@ namespace Fenlato.UI.Framework
                 SelectedItem = sel;
 
                 // If the named property is missing, the whole item becomes the value instead of
-                // null.
+                // null. JSON items from QueryUriTemplate are looked up by key.
                 if (!string.IsNullOrEmpty(ValueMemberPath))
                 {
                     var pi = sel.GetType().GetProperty(ValueMemberPath);
-                    if (pi != null) SelectedValue = pi.GetValue(sel);
+                    if (sel is JToken jtoken && jtoken[ValueMemberPath] != null) SelectedValue = jtoken[ValueMemberPath].ToObject<object>();
+                    else if (pi != null) SelectedValue = pi.GetValue(sel);
                     else SelectedValue = sel;
                 }
                 else
@@ -359,7 +360,9 @@ namespace Fenlato.UI.Framework
                 if (!string.IsNullOrEmpty(DisplayMemberPath))
                 {
                     var pi = sel.GetType().GetProperty(DisplayMemberPath);
-                    if (pi != null && _textBox != null)
+                    if (sel is JToken jt && jt[DisplayMemberPath] != null && _textBox != null)
+                        _textBox.Text = jt[DisplayMemberPath].ToString();
+                    else if (pi != null && _textBox != null)
                     {
                         var disp = pi.GetValue(sel);
                         _textBox.Text = disp != null ? disp.ToString() : string.Empty;

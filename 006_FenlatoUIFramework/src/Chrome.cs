@@ -211,7 +211,9 @@ namespace Fenlato.UI.Framework
             {
               // Finds the position of the selected tab through its container; Shift reverses the
               // direction.
-              startIndex = _tabs.ItemContainerGenerator.IndexFromContainer(_tabs.ItemContainerGenerator.ContainerFromItem(SelectedItem));
+              // With no tab selected there is no container, and the search starts before the first tab.
+              var selectedContainer = _tabs.ItemContainerGenerator.ContainerFromItem(SelectedItem);
+              startIndex = selectedContainer == null ? -1 : _tabs.ItemContainerGenerator.IndexFromContainer(selectedContainer);
               direction = ((e.KeyboardDevice.Modifiers & ModifierKeys.Shift) != ModifierKeys.Shift) ? 1 : -1;
             }
             break;
@@ -335,9 +337,16 @@ namespace Fenlato.UI.Framework
         var cp = (ContentPresenter)_tabs.ItemContainerGenerator.ContainerFromItem(item);
         cp.ApplyTemplate();
         var btn = UIHelpers.FindChild<Button>(cp, "PART_SelectTab");
-        if (btn != null) btn.Click += (_, __) => { SelectedItem = item; };
+        if (btn != null)
+        {
+          RoutedEventHandler handler = (_, __) => { SelectedItem = item; };
+          _selectTabHandlers[item] = handler;
+          btn.Click += handler;
+        }
       }));
     }
+    // The click handler of each tab, kept so that unregisterTabEvents removes that same handler.
+    private readonly Dictionary<object, RoutedEventHandler> _selectTabHandlers = new Dictionary<object, RoutedEventHandler>();
     private void unregisterTabEvents(object item)
     {
       if (_tabs == null)
@@ -351,7 +360,11 @@ namespace Fenlato.UI.Framework
         var cp = (ContentPresenter)_tabs.ItemContainerGenerator.ContainerFromItem(item);
         cp.ApplyTemplate();
         var btn = UIHelpers.FindChild<Button>(cp, "PART_SelectTab");
-        if (btn != null) btn.Click -= (_, __) => { SelectedItem = item; };
+        if (btn != null && _selectTabHandlers.TryGetValue(item, out var handler))
+        {
+          btn.Click -= handler;
+          _selectTabHandlers.Remove(item);
+        }
       }));
     }
 
@@ -363,14 +376,14 @@ namespace Fenlato.UI.Framework
       _tabs.ApplyTemplate();
 
       // Wires the select button of every existing item.
-      foreach (var item in ItemsSource)
+      foreach (var item in ItemsSource ?? new object[0])
       {
         registerTabEvents(item);
       }
 
       // The first item becomes selected each time the source is replaced, or null when it is
-      // empty.
-      SelectedItem = ItemsSource.Cast<object>().FirstOrDefault();
+      // empty or cleared.
+      SelectedItem = ItemsSource?.Cast<object>().FirstOrDefault();
     }
 
     public bool ScrollLeftVisible => _scrollLeftVisible;

@@ -274,9 +274,11 @@ namespace Fenlato.UI.Framework
 		private Point GetMousePosition()
 		{
 			var position = Mouse.GetPosition(this);
-			// Mouse position is relative to the window; adding Left and Top gives screen
-			// coordinates in DIPs, e.g. (10, 5) in a window at (100, 200) becomes (110, 205).
-			return new Point(position.X + Left, position.Y + Top);
+			// Mouse position is relative to the window; PointToScreen gives it in screen pixels,
+			// which are turned back into DIPs. Left and Top would give the restore bounds of a
+			// maximized window.
+			var screen = PointToScreen(position);
+			return PresentationSource.FromVisual(this).CompositionTarget.TransformFromDevice.Transform(screen);
 		}
 	}
 }

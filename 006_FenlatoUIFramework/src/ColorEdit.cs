@@ -98,10 +98,14 @@ namespace Fenlato.UI.Framework
         {
             var colorEdit = sender as ColorEdit;
             // Each channel write goes back through selectedColorRChanged. That callback does
-            // nothing while _isSelecting is set.
+            // nothing while _isSelecting is set, which it is for these writes, so the colour is
+            // not rebuilt from half-updated channels.
+            bool selecting = colorEdit._isSelecting;
+            colorEdit._isSelecting = true;
             colorEdit.SetValue(SelectedColorRProperty, ((Color)e.NewValue).R);
             colorEdit.SetValue(SelectedColorGProperty, ((Color)e.NewValue).G);
             colorEdit.SetValue(SelectedColorBProperty, ((Color)e.NewValue).B);
+            colorEdit._isSelecting = selecting;
 
             if (colorEdit._isSelecting)
             {
@@ -217,15 +221,15 @@ namespace Fenlato.UI.Framework
             (sender as FrameworkElement).ReleaseMouseCapture();
 
             var p = e.GetPosition(_palette);
-            // Cleared before the final set, so this last change goes through selectedColorChanged
-            // and places the markers from the colour.
-            _isSelecting = false;
+            // Cleared after the final set, so the markers stay at the release point.
             setSelectedColor(p);
+            _isSelecting = false;
         }
 
         private void _palette_MouseMove(object sender, MouseEventArgs e)
         {
-            if (e.LeftButton == MouseButtonState.Pressed)
+            // Only a drag that began on the palette, which then holds the capture, selects.
+            if (e.LeftButton == MouseButtonState.Pressed && _palette.IsMouseCaptured)
             {
                 _isSelecting = true;
                 var p = e.GetPosition(_palette);

@@ -76,7 +76,12 @@ namespace Fenlato.UI.Framework
                 {
                     if (!BindingOperations.IsDataBound(this, ItemsSourceProperty))
                     {
-                        SetValue(ItemsSourceProperty, sender);
+                        // The same collection set again raises no change, so the match is run
+                        // directly.
+                        if (ItemsSource == sender)
+                            ItemsSourceChanged(this, new DependencyPropertyChangedEventArgs());
+                        else
+                            SetValue(ItemsSourceProperty, sender);
                     }
                 }
             };
@@ -160,12 +165,11 @@ namespace Fenlato.UI.Framework
             if (!(d is ComboBoxClickableItem))return;
             ComboBoxClickableItem cc = ((ComboBoxClickableItem)d);
             if(cc.ItemsSource == null) return;
-            // The property is looked up on the sequence's element type, not on each item's runtime
-            // type.
-            Type t = cc.ItemsSource.AsQueryable().ElementType;
+            // The property is looked up on each item's runtime type, since the sequence's element
+            // type may be object.
             foreach(var item in cc.ItemsSource)
             {
-                if((t.GetProperty(cc.DisplayMemberPath).GetValue(item).ToString()).Equals(cc.Text))
+                if((item.GetType().GetProperty(cc.DisplayMemberPath).GetValue(item).ToString()).Equals(cc.Text))
                 {
                     // Setting SelectedValue here fires OnPropertyChangedCallback, which writes the
                     // same display text back into Text.
@@ -186,7 +190,6 @@ namespace Fenlato.UI.Framework
 
             ComboBoxClickableItem cc = ((ComboBoxClickableItem)d);
             if (cc.ItemsSource == null) return;
-            Type t = cc.ItemsSource.AsQueryable().ElementType;
             // The selection is cleared before the search, so text that matches no item leaves
             // SelectedValue null instead of keeping a stale item. Clearing to null does not touch
             // Text, because the change callback returns early on null.
@@ -196,7 +199,7 @@ namespace Fenlato.UI.Framework
                 Console.WriteLine(item);
                 // The first match wins. With two items both showing "Red", the earlier one in
                 // ItemsSource is selected.
-                if ((t.GetProperty(cc.DisplayMemberPath).GetValue(item).ToString()).Equals(cc.Text))
+                if ((item.GetType().GetProperty(cc.DisplayMemberPath).GetValue(item).ToString()).Equals(cc.Text))
                 {
                     cc.SelectedValue = item;
                     return;

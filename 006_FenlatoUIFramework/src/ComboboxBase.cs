@@ -92,7 +92,7 @@ namespace Fenlato.UI.Framework
             if (this.InputType == Input.Long)
             {
                 if ((e.Key < Key.D0 ||
-                        e.Key > Key.D9) && e.Key != Key.Decimal && e.Key != Key.Return
+                        e.Key > Key.D9) && e.Key != Key.Return
                         && e.Key != Key.Delete && e.Key != Key.Back && e.Key != Key.Left && e.Key != Key.Right && e.Key != Key.Tab && e.Key != Key.Home && e.Key != Key.End)
                 {
                     e.Handled = true; // Value not numeric. Ignore input.
@@ -111,11 +111,9 @@ namespace Fenlato.UI.Framework
             }
             else if (this.InputType == Input.Double)
             {
-                // This checks the current Value, not the typed text. For example, Value 2.5 gives
-                // "2.5" and a second period is refused, while Value 2 gives "2" and the period is
-                // allowed. ToString follows the current culture, so with a comma separator no
-                // period is found.
-                if (e.Key == Key.OemPeriod && this.Value.ToString().Contains("."))
+                // This checks the typed text of the input box, so a second period, from either
+                // key, is refused.
+                if ((e.Key == Key.OemPeriod || e.Key == Key.Decimal) && ((e.OriginalSource as TextBox)?.Text ?? this.Value.ToString()).Contains("."))
                     e.Handled = true;
                 else if ((e.Key < Key.D0 ||
                         e.Key > Key.D9) && e.Key != Key.OemPeriod && e.Key != Key.Decimal && e.Key != Key.Return
@@ -171,7 +169,7 @@ namespace Fenlato.UI.Framework
             }
             else
             {
-                if ((object)item == this.SelectedItem)
+                if ((object)item.Item == this.SelectedItem)
                 {
                     this.SelectedItem = null;
                 }

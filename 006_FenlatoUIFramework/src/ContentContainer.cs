@@ -91,11 +91,18 @@ namespace Fenlato.UI.Framework
 
         public ContentContainer()
         {
+            // Unloading closes the floating window; loading again makes a new one.
+            Unloaded += UserControl_Unloaded;
+            Loaded += (s, e) => { if (_popupW != null && _popupW.shouldClose) OnApplyTemplate(); };
         }
 
         public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();
+
+            // The window of an earlier template application is closed before it is replaced.
+            if (_popupW != null && !_popupW.shouldClose)
+                UserControl_Unloaded(this, null);
 
             // A new floating window is made on every template application and starts hidden; its
             // size is read once here, so later changes to FloatWidth or FloatHeight do not resize
@@ -240,9 +247,9 @@ namespace Fenlato.UI.Framework
             }
 
             SetValue(IsContentHiddenProperty, !(bool)e.NewValue);
-            // The event reports IsContentHidden flipping, with old and new values that are the
-            // opposite of each other.
-            IsCollapsedChanged?.Invoke(this, new DependencyPropertyChangedEventArgs(IsContentHiddenProperty, !(bool)e.NewValue, (bool)e.NewValue));
+            // The event reports IsContentHidden flipping: its old value is the content's new
+            // visibility, and its new value the opposite.
+            IsCollapsedChanged?.Invoke(this, new DependencyPropertyChangedEventArgs(IsContentHiddenProperty, (bool)e.NewValue, !(bool)e.NewValue));
         }
 
         private void UserControl_Unloaded(object sender, RoutedEventArgs e)

@@ -263,38 +263,33 @@ namespace Fenlato.UI.Framework
         /// </summary>
         private static void OnOwnerChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            // Clearing Owner unhooks nothing, so handlers on the previous window keep driving this
-            // popup.
+            var popup = (DraggablePopup)d;
+
+            // The previous window is unhooked, so it no longer drives this popup.
+            if (e.OldValue is Window oldOwner)
+            {
+                oldOwner.Activated -= popup.Owner_Activated;
+                oldOwner.Deactivated -= popup.Owner_Deactivated;
+            }
+
             if (e.NewValue == null)
                 return;
 
-            var popup = (DraggablePopup)d;
+            popup.Owner.Activated += popup.Owner_Activated;
+            popup.Owner.Deactivated += popup.Owner_Deactivated;
+        }
 
-            // Each lambda is a new delegate instance, so these removals never match the handlers
-            // added below; every Owner change adds another pair.
-            popup.Owner.Activated -= (s1, e1) =>
-            {
-                popup.IsOpen = popup._isOpenBeforeDeactivation;
-            };
+        private void Owner_Activated(object sender, System.EventArgs e)
+        {
+            IsOpen = _isOpenBeforeDeactivation;
+        }
 
-            popup.Owner.Deactivated -= (s1, e1) =>
-            {
-                // The open state is saved before closing so Activated can restore it; closing also
-                // re-enables the owner via IsOpenChanged.
-                popup._isOpenBeforeDeactivation = popup.IsOpen;
-                popup.IsOpen = false;
-            };
-
-            popup.Owner.Activated += (s1, e1) =>
-            {
-                popup.IsOpen = popup._isOpenBeforeDeactivation;
-            };
-
-            popup.Owner.Deactivated += (s1, e1) =>
-            {
-                popup._isOpenBeforeDeactivation = popup.IsOpen;
-                popup.IsOpen = false;
-            };
+        private void Owner_Deactivated(object sender, System.EventArgs e)
+        {
+            // The open state is saved before closing so Activated can restore it; closing also
+            // re-enables the owner via IsOpenChanged.
+            _isOpenBeforeDeactivation = IsOpen;
+            IsOpen = false;
         }
 
         #endregion

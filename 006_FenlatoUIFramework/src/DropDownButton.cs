@@ -149,7 +149,7 @@ namespace Fenlato.UI.Framework
             }
             else
             {
-                if ((object)di == (object)SelectedItem)
+                if ((object)di.Item == (object)SelectedItem)
                 {
                     SelectedItem = null;
 
@@ -160,12 +160,12 @@ namespace Fenlato.UI.Framework
 
         /// <summary>
         /// Finds the first item whose Index equals the new value. If no item matches, or no source
-        /// has been built yet, the lookup or the IconPath read throws.
+        /// has been built yet, nothing is selected and there is no icon.
         /// </summary>
         private static void OnSelectedIndexPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            ((DropDownButton)d).SelectedItem = ((DropDownButton)d).CollectionItemsSource.Where(x => x.Index == ((DropDownButton)d).SelectedIndex).FirstOrDefault();
-            ((DropDownButton)d).IconPath = ((DropDownButton)d).SelectedItem.IconPath;
+            ((DropDownButton)d).SelectedItem = ((DropDownButton)d).CollectionItemsSource?.Where(x => x.Index == ((DropDownButton)d).SelectedIndex).FirstOrDefault();
+            ((DropDownButton)d).IconPath = ((DropDownButton)d).SelectedItem?.IconPath;
         }
 
 
@@ -189,9 +189,9 @@ namespace Fenlato.UI.Framework
 
                 List<string> ItemsName = new List<string>(Enum.GetNames(ItemsType));
 
-                // The cast to int[] holds only for enumerations whose underlying type is int;
-                // long- or byte-based enumerations throw here.
-                List<int> ItemsValue = ((int[])Enum.GetValues(ItemsType)).Cast<int>().ToList<int>();
+                // Each member is converted from its underlying type, so long- or byte-based
+                // enumerations are listed too.
+                List<int> ItemsValue = Enum.GetValues(ItemsType).Cast<object>().Select(v => System.Convert.ToInt32(v)).ToList<int>();
 
                 EnumConverter cnv = new EnumConverter(ItemsType);
 

@@ -84,10 +84,10 @@ namespace Fenlato.UI.Framework
                 {
                     ObservableCollection<CollectionComboboxItem<double>> tmpColection = new ObservableCollection<CollectionComboboxItem<double>>();
                     List<string> Enumerations = new List<string>(Enum.GetNames(ItemsType)); // displayed
-                    // Cast<int> unboxes each member, so an enum whose underlying type is not int
-                    // throws InvalidCastException. GetNames and GetValues use the same order, so
-                    // index i pairs a name with its value.
-                    List<int> values = Enum.GetValues(ItemsType).Cast<int>().ToList(); // returned  
+                    // Each member is converted from its underlying type, whatever that is.
+                    // GetNames and GetValues use the same order, so index i pairs a name with its
+                    // value.
+                    List<int> values = Enum.GetValues(ItemsType).Cast<object>().Select(v => System.Convert.ToInt32(v)).ToList(); // returned  
 
                     for (int i = 0; i < Enumerations.Count; ++i)
                     {

@@ -186,14 +186,14 @@ namespace Fenlato.UI.Framework
 
 		private static void parentChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
 		{
-			// Clearing to null returns before unhooking, so the old element stays subscribed.
-			if (e.NewValue == null)
-			{
-				return;
-			}
+			// The old element is unhooked first, also when the value is cleared to null.
 			if (e.OldValue != null)
 			{
 				(e.OldValue as FrameworkElement).IsVisibleChanged -= (d as FloatableContentControl).parentVisibleChanged;
+			}
+			if (e.NewValue == null)
+			{
+				return;
 			}
 			(e.NewValue as FrameworkElement).IsVisibleChanged += (d as FloatableContentControl).parentVisibleChanged;
 		}
@@ -258,8 +258,7 @@ namespace Fenlato.UI.Framework
 
 		public FloatableContentControl()
 		{
-			// Unload closes the window without giving the content back, so floated content is
-			// dropped along with it.
+			// Unload closes the window and gives the content back.
 			this.Unloaded += new RoutedEventHandler(OnControlUnloaded);
 		}
 
@@ -360,11 +359,10 @@ namespace Fenlato.UI.Framework
 		{
 			if (_floatingWindow != null)
 			{
-				// Unhooked so Close does not set IsFloating and try to restore into an unloaded
-				// control.
-				_floatingWindow.Closed -= FloatingWindow_Closed;
-				_floatingWindow.Close();
-				_floatingWindow = null;
+				// The content comes back to this control and IsFloating follows, so nothing is
+				// lost and the control can float again once loaded.
+				RestoreContent();
+				SetCurrentValue(IsFloatingProperty, false);
 			}
 		}
 

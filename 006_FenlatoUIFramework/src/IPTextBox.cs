@@ -236,7 +236,7 @@ namespace Fenlato.UI.Framework
                 // Moves a selection's start off leading padding so the digit replaces real content
                 // and the caret lands next to it; _handlingCaret keeps these changes from
                 // re-triggering the selection handler.
-                while (TxtValue.Text[TxtValue.SelectionStart] == ' ' && TxtValue.SelectionStart < TxtValue.Text.Length && TxtValue.SelectionLength > 0)
+                while (TxtValue.SelectionStart < TxtValue.Text.Length && TxtValue.Text[TxtValue.SelectionStart] == ' ' && TxtValue.SelectionLength > 0)
                 {
                     TxtValue.SelectionStart += 1;
                     TxtValue.SelectionLength -= 1;
@@ -610,6 +610,7 @@ namespace Fenlato.UI.Framework
                         }
                         _handlingCaret = true;
                         TxtValue.SelectAll();
+                        _handlingCaret = false;
                         return;
                     // Enter is left unhandled so it can bubble to the containing window.
                     case Key.Return:
@@ -826,6 +827,9 @@ namespace Fenlato.UI.Framework
             int num1 = text1.Substring(0, TxtValue.CaretIndex).Count(c => c == '.');
             int caretIndex = TxtValue.CaretIndex;
             string text2 = Clipboard.GetText();
+            // Only digits and dots can be pasted, as only they can be typed.
+            if (!text2.Replace(" ", "").All(c => (c >= '0' && c <= '9') || c == '.'))
+                return;
             if (((IEnumerable<char>)text2).Contains('.'))
             {
                 if (TxtValue.SelectionLength == 0)
@@ -833,7 +837,7 @@ namespace Fenlato.UI.Framework
                     string[] strArray1 = text2.Split('.');
                     // A whole address replaces all four fields only when it splits into exactly
                     // four parts; any other dotted text leaves the fields unchanged.
-                    if (strArray1.Length == 4)
+                    if (strArray1.Length == 4 && strArray1.All(p => p.Trim().Length <= 3))
                     {
                         for (int index = 0; index < strArray1.Length; ++index)
                             strArray[index] = strArray1[index].Trim();

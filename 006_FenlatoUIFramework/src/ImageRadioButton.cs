@@ -39,6 +39,9 @@ namespace Fenlato.UI.Framework
             // Only children of the parent returned by GetUIParentCore are searched, so a group
             // does not reach across containers.
             var parent = self.GetUIParentCore();
+            // A button with no parent yet has no group to clear.
+            if (parent == null)
+                return;
             for (int i = 0; i < VisualTreeHelper.GetChildrenCount(parent); i++)
             {
                 var controlChild = VisualTreeHelper.GetChild(parent, i);

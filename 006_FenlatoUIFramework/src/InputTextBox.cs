@@ -152,7 +152,7 @@ namespace Fenlato.UI.Framework
 
             switch (InputType)
             {
-                // Whole numbers accept digits, Key.Decimal and the editing and navigation keys.
+                // Whole numbers accept digits and the editing and navigation keys.
                 // Ctrl+C and Ctrl+V pass only when the left Ctrl is held.
                 case Input.Long:
 
@@ -163,7 +163,7 @@ namespace Fenlato.UI.Framework
                             return;
                     }
 
-                    if ((e.Key < Key.D0 || e.Key > Key.D9) && (e.Key < Key.NumPad0 || e.Key > Key.NumPad9) && e.Key != Key.Decimal && e.Key != Key.Return && e.Key != Key.Delete && e.Key != Key.Back && e.Key != Key.Left && e.Key != Key.Right && e.Key != Key.Tab && e.Key != Key.Home && e.Key != Key.End)
+                    if ((e.Key < Key.D0 || e.Key > Key.D9) && (e.Key < Key.NumPad0 || e.Key > Key.NumPad9) && e.Key != Key.Return && e.Key != Key.Delete && e.Key != Key.Back && e.Key != Key.Left && e.Key != Key.Right && e.Key != Key.Tab && e.Key != Key.Home && e.Key != Key.End)
                     {
                         e.Handled = true;
                     }

@@ -108,32 +108,42 @@ namespace Fenlato.UI.Framework
                     case IconType.Info:
                         prefix += "info.svg";
                         System.IO.Stream iStream = Application.GetResourceStream(new Uri(prefix)).Stream;
-                        System.IO.StreamReader iReader = new System.IO.StreamReader(iStream);
-                        string iText = iReader.ReadToEnd();
+                        using (System.IO.StreamReader iReader = new System.IO.StreamReader(iStream))
+                        {
+                            string iText = iReader.ReadToEnd();
+                        }
                         return prefix;
                     case IconType.Error:
                         prefix += "error.svg";
                         System.IO.Stream eStream = Application.GetResourceStream(new Uri(prefix)).Stream;
-                        System.IO.StreamReader eReader = new System.IO.StreamReader(eStream);
-                        string eText = eReader.ReadToEnd();
+                        using (System.IO.StreamReader eReader = new System.IO.StreamReader(eStream))
+                        {
+                            string eText = eReader.ReadToEnd();
+                        }
                         return prefix;
                     case IconType.Warning:
                         prefix += "warning.svg";
                         System.IO.Stream wStream = Application.GetResourceStream(new Uri(prefix)).Stream;
-                        System.IO.StreamReader wReader = new System.IO.StreamReader(wStream);
-                        string wText = wReader.ReadToEnd();
+                        using (System.IO.StreamReader wReader = new System.IO.StreamReader(wStream))
+                        {
+                            string wText = wReader.ReadToEnd();
+                        }
                         return prefix;
                     case IconType.Question:
                         prefix += "question.svg";
                         System.IO.Stream qStream = Application.GetResourceStream(new Uri(prefix)).Stream;
-                        System.IO.StreamReader qReader = new System.IO.StreamReader(qStream);
-                        string qText = qReader.ReadToEnd();
+                        using (System.IO.StreamReader qReader = new System.IO.StreamReader(qStream))
+                        {
+                            string qText = qReader.ReadToEnd();
+                        }
                         return prefix;
                     case IconType.Success:
                         prefix += "success.svg";
                         System.IO.Stream sStream = Application.GetResourceStream(new Uri(prefix)).Stream;
-                        System.IO.StreamReader sReader = new System.IO.StreamReader(sStream);
-                        string sText = sReader.ReadToEnd();
+                        using (System.IO.StreamReader sReader = new System.IO.StreamReader(sStream))
+                        {
+                            string sText = sReader.ReadToEnd();
+                        }
                         return prefix;
 
                     default:

@@ -19,13 +19,19 @@ namespace Fenlato.UI.Framework
     {
       DefaultStyleKeyProperty.OverrideMetadata(typeof(NumericCollectionEditorCB), new FrameworkPropertyMetadata(typeof(NumericCollectionEditorCB)));
 
-      // This default collection instance is shared by every control that never sets Items, so
-      // adding to one adds to all of them.
+      // This default collection instance is shared, so the constructor gives each control its
+      // own collection.
       ItemsProperty = DependencyProperty.Register("Items", typeof(AsyncObservableCollection<ValueWrapper<double>>), typeof(NumericCollectionEditorCB),new PropertyMetadata(new AsyncObservableCollection<ValueWrapper<double>>()));
       PopupVisibleProperty = DependencyProperty.Register("PopupVisible", typeof(bool), typeof(NumericCollectionEditorCB));
       // Default popup size is 225 by 250, the same as the colour drop-down.
       PopupWidthProperty = DependencyProperty.Register("PopupWidth", typeof(double), typeof(NumericCollectionEditorCB), new PropertyMetadata(225d));
       PopupHeightProperty = DependencyProperty.Register("PopupHeight", typeof(double), typeof(NumericCollectionEditorCB), new PropertyMetadata(250d));
+    }
+
+    public NumericCollectionEditorCB()
+    {
+      // Items added to one control never show up in another.
+      SetValue(ItemsProperty, new AsyncObservableCollection<ValueWrapper<double>>());
     }
 
     public AsyncObservableCollection<ValueWrapper<double>> Items

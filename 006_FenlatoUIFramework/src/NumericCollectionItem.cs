@@ -28,10 +28,16 @@ namespace Fenlato.UI.Framework
 
       DefaultStyleKeyProperty.OverrideMetadata(typeof(NumericCollectionItem), new FrameworkPropertyMetadata(typeof(NumericCollectionItem)));
 
-      // This default ValueWrapper instance is shared by every item whose Value is never set.
+      // This default ValueWrapper instance is shared, so the constructor gives each item its own.
       ValueProperty = DependencyProperty.Register("Value", typeof(ValueWrapper<double>), typeof(NumericCollectionItem), new PropertyMetadata(new ValueWrapper<double>(0)));
       IsSelectedProperty = DependencyProperty.Register("IsSelected", typeof(bool), typeof(NumericCollectionItem),
         new PropertyMetadata(false, OnIsSelectedChanged));
+    }
+
+    public NumericCollectionItem()
+    {
+      // Editing one item's unset value never changes another's.
+      SetValue(ValueProperty, new ValueWrapper<double>(0));
     }
 
     public override void OnApplyTemplate()

@@ -239,14 +239,14 @@ namespace Fenlato.UI.Framework
     }
 
     /// <summary>
-    /// Steps up by Step unless Value is already at or above Max; SpinUp listeners can cancel the
-    /// step.
+    /// Steps up by Step, to no more than Max, unless Value is already at or above Max; SpinUp
+    /// listeners can cancel the step.
     /// </summary>
     private void increment()
     {
       if (TxtValue == null)
         return;
-      // This check comes before the add, so Max 10 and Step 3 with Value 9 yields 12, past Max.
+      // The step is clamped, so Max 10 and Step 3 with Value 9 yields 10.
       if (Value >= Max)
         return;
 
@@ -263,7 +263,7 @@ namespace Fenlato.UI.Framework
       // end.
       int position = TxtValue.CaretIndex;
 
-      Value = Value + Step;
+      Value = Math.Min(Value + Step, Max);
       TxtValue.Text = Value.ToString();
       TxtValue.CaretIndex = position;
       TxtValue.SelectAll();
@@ -271,8 +271,8 @@ namespace Fenlato.UI.Framework
     }
 
     /// <summary>
-    /// Mirror of increment, stopping at or below Min, and it can overshoot Min by part of a Step in
-    /// the same way.
+    /// Mirror of increment, stopping at or below Min and clamping the step to Min in the same
+    /// way.
     /// </summary>
     private void decrement()
     {
@@ -294,7 +294,7 @@ namespace Fenlato.UI.Framework
 
       int position = TxtValue.CaretIndex;
 
-      Value = Value - Step;
+      Value = Math.Max(Value - Step, Min);
       TxtValue.Text = Value.ToString();
       TxtValue.CaretIndex = position;
       TxtValue.SelectAll();

@@ -22,7 +22,7 @@ namespace Fenlato.UI.Framework
         private Border _pin;        
 
         /// <summary>
-        /// While false, the Closed handler sets Visibility to Hidden.
+        /// While false, closing the window hides it instead.
         /// </summary>
         public bool shouldClose = false;
         public bool IsMaximized { get; set; } = false;
@@ -99,7 +99,7 @@ namespace Fenlato.UI.Framework
             // These window-level handlers are added on every template application, so a second
             // OnApplyTemplate attaches them again.
             IsVisibleChanged += PopupWindow_IsVisibleChanged;
-            Closed += PopUpWindow_Closed;
+            Closing += PopUpWindow_Closing;
 
             StateChanged += Window_StateChanged;
             // The template must contain a Label "_header" and Borders "_restore" and "_pin"; if
@@ -109,10 +109,11 @@ namespace Fenlato.UI.Framework
             _pin.MouseLeftButtonUp += PinClick;            
         }
 
-        private void PopUpWindow_Closed(object sender, EventArgs e)
+        private void PopUpWindow_Closing(object sender, CancelEventArgs e)
         {
             if (!shouldClose)
             {
+                e.Cancel = true;
                 Visibility = System.Windows.Visibility.Hidden;
             }
         }
@@ -138,7 +139,7 @@ namespace Fenlato.UI.Framework
             {
                 // Dragging a maximized window first restores it under the pointer. Example:
                 // pointer X 900, restored width 400 gives Left 700, clamped to keep it within the
-                // current Width.
+                // maximized window's ActualWidth.
                 if (WindowState == WindowState.Maximized)
                 {
                     //Calculating correct left value for _restored window, to have the same relative position of mouse pointer
@@ -150,8 +151,8 @@ namespace Fenlato.UI.Framework
 
                     if (left < 0)
                         left = 0;
-                    else if ((left + restoreWidth) > Width)
-                        left = Width - restoreWidth;
+                    else if ((left + restoreWidth) > ActualWidth)
+                        left = ActualWidth - restoreWidth;
 
                     Left = left;
                     Top = 0;
@@ -204,6 +205,8 @@ namespace Fenlato.UI.Framework
         public void ShowAtMousePosition(Point startLocation)
         {
             _startLocation = startLocation;
+            Left = startLocation.X;
+            Top = startLocation.Y;
             Show();            
             DragMove();
         }
@@ -221,10 +224,13 @@ namespace Fenlato.UI.Framework
             set {
                 _content = value;
                 PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("PopupContent"));
-                // Each assignment adds another MouseUp handler to the restore part, and nothing is
-                // added before a template has been applied.
+                // The restore part keeps one MouseUp handler however often this is assigned, and
+                // nothing is added before a template has been applied.
                 if (_restore != null)
+                {
+                    _restore.MouseUp -= _header_MouseUp;
                     _restore.MouseUp += _header_MouseUp;
+                }
 
             }
         }

@@ -100,6 +100,8 @@ namespace Fenlato.UI.Framework
 
         private void getProperties()
         {
+            // The discarded descriptors stop listening to the object they showed.
+            foreach (var p in PropertyDescriptors) p.Object = null;
             PropertyDescriptors.Clear();
             if (SelectedObject == null)
             {
@@ -111,8 +113,9 @@ namespace Fenlato.UI.Framework
             foreach (System.Reflection.PropertyInfo property in _selectedObjectType.GetProperties())
             {
                 // Dispatcher is skipped by name on every type, so a DispatcherObject does not show
-                // its dispatcher as an editable row.
-                if (property.Name == "Dispatcher")
+                // its dispatcher as an editable row; indexers and write-only properties have no
+                // value to show.
+                if (property.Name == "Dispatcher" || property.GetIndexParameters().Length > 0 || !property.CanRead)
                 {
                     continue;
                 }
@@ -166,7 +169,7 @@ namespace Fenlato.UI.Framework
                     Name = property.Name,
                     DisplayName = displayNameAttribute == null ? property.Name : displayNameAttribute.DisplayName,
                     Description = descriptionAttribute == null ? "" : descriptionAttribute.Description,
-                    IsReadOnly = (readOnlyAttribute == null ? false : readOnlyAttribute.IsReadOnly),
+                    IsReadOnly = !property.CanWrite || (readOnlyAttribute == null ? false : readOnlyAttribute.IsReadOnly),
                     Object = SelectedObject,
                     Order = displayAttribute == null ? 0 : displayAttribute.Order,
                     EditorType = editorType != null

@@ -73,9 +73,10 @@ namespace Fenlato.UI.Framework
             base.OnApplyTemplate();
 
             _value = (System.Windows.Controls.ContentControl)GetTemplateChild("PART_editor");
-      
+            // A template without the editor part has nothing to select the row from.
+            if (_value != null)
                 _value.GotFocus += _value_GotFocus;
-          
+
         }
 
         /// <summary>
@@ -120,7 +121,7 @@ namespace Fenlato.UI.Framework
         {
             var pd = ((PropertyGrid.PropertyDescriptor) e.NewValue);
             PropertyItem pi = (PropertyItem)sender;
-            if (pi == null) return;
+            if (pi == null || pd == null) return;
             pi.DisplayName = pd.DisplayName;
             pi.Description = pd.Description;
             pi.Value = pd.Value != null ? pd.Value.ToString() : "";

@@ -176,10 +176,9 @@ namespace Fenlato.UI.Framework
         #region Window It's the affordance in the middle of the range slider
 
         /// <summary>
-        /// Starts as true, so a move with the left button held can shift the window before any
-        /// mouse-down here.
+        /// Starts as false, so only a move after a mouse-down here shifts the window.
         /// </summary>
-        private bool  _isMoving =true;
+        private bool  _isMoving =false;
 
         private void _wholeRange_MouseDown(object sender, MouseButtonEventArgs e)
         {

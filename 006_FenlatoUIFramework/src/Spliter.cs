@@ -148,7 +148,7 @@ namespace Fenlato.UI.Framework
 
                 // Save the Height of LowerRow and Init the #LowerRowMinHeight
                 RowDefinition lowerRow = grid.RowDefinitions[index + 1];
-                // The saved height is kept in a field here and read nowhere else in this class.
+                // The saved height is given back when a hidden splitter shows again.
                 height = lowerRow.Height;
                 if (IsLowerRowExpanded)
                     lowerRow.MinHeight = LowerRowMinHeight;
@@ -176,19 +176,21 @@ namespace Fenlato.UI.Framework
                 RowDefinition lowerRow = grid.RowDefinitions[index + 1];
                 if (Visibility == Visibility.Visible)
                 {
-                    // Showing again sets a fixed pixel height from ActualHeight, so a star or Auto
-                    // height the lower row had before it was hidden is not restored.
-                    lowerRow.Height = new GridLength(lowerRow.ActualHeight);
+                    // Showing again gives back the height saved when the splitter was hidden, so the
+                    // lower panel opens again; an open row keeps its current height in pixels.
+                    lowerRow.Height = lowerRow.ActualHeight == 0 ? height : new GridLength(lowerRow.ActualHeight);
                 }
                 else
                 {
-                    // Zero height hides the lower panel; MinHeight is reset on the next line,
-                    // because a nonzero minimum would keep the row open.
+                    // Zero height hides the lower panel; its height is saved for showing again.
+                    // MinHeight is reset on the next line, because a nonzero minimum would keep
+                    // the row open.
+                    height = lowerRow.Height;
                     lowerRow.Height = new GridLength(0);                    
                 }
-                // A collapsed lower row keeps a zero minimum, so the splitter can drag it fully
-                // shut.
-                lowerRow.MinHeight = IsLowerRowExpanded ? LowerRowMinHeight : 0; 
+                // A collapsed lower row, or a hidden splitter's, keeps a zero minimum, so the
+                // splitter can drag it fully shut.
+                lowerRow.MinHeight = IsLowerRowExpanded && Visibility == Visibility.Visible ? LowerRowMinHeight : 0; 
             }
         }
 

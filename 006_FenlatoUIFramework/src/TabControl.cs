@@ -58,10 +58,29 @@ namespace Fenlato.UI.Framework
             DefaultStyleKeyProperty.OverrideMetadata(typeof(TabControl), new FrameworkPropertyMetadata(typeof(TabControl)));
         }
 
+        public TabControl()
+        {
+            // The part stops being watched while the control is unloaded, so the descriptor does
+            // not keep it alive, and is watched again once it is loaded.
+            Unloaded += (_, __) => { if (_tabs != null) ItemsSourceNotifier.RemoveValueChanged(_tabs, OnItemsSourceChanged); };
+            Loaded += (_, __) =>
+            {
+                if (_tabs == null) return;
+                ItemsSourceNotifier.RemoveValueChanged(_tabs, OnItemsSourceChanged);
+                ItemsSourceNotifier.AddValueChanged(_tabs, OnItemsSourceChanged);
+            };
+        }
+
+        private static System.ComponentModel.DependencyPropertyDescriptor ItemsSourceNotifier =>
+            System.ComponentModel.DependencyPropertyDescriptor.FromProperty(ItemsControl.ItemsSourceProperty, typeof(ItemsControl));
+
         // Get the ControlTemplate child reference
         public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();
+            // The part of an earlier template is no longer watched.
+            if (_tabs != null)
+                ItemsSourceNotifier.RemoveValueChanged(_tabs, OnItemsSourceChanged);
             _tabs = GetTemplateChild("PART_Tabs") as ItemsControl;
 
             KeyDown += (_, e) =>
@@ -74,7 +93,10 @@ namespace Fenlato.UI.Framework
                     case Key.Tab:
                         if(e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Control))
                         {
-                            currentIndex = _tabs.ItemContainerGenerator.IndexFromContainer(_tabs.ItemContainerGenerator.ContainerFromItem(SelectedItem));
+                            // With no tab selected there is no container, and the search starts
+                            // before the first tab.
+                            var selectedContainer = _tabs.ItemContainerGenerator.ContainerFromItem(SelectedItem);
+                            currentIndex = selectedContainer == null ? -1 : _tabs.ItemContainerGenerator.IndexFromContainer(selectedContainer);
                             Movement = e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Shift) ? -1 : 1;
                         }
                         selectItem = FindNextTabItem(currentIndex, Movement);
@@ -99,20 +121,16 @@ namespace Fenlato.UI.Framework
         
         private static void selectedItemChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
+            // Fire Event containing the previous and new tabs, for every real change however it
+            // is made
+            ((TabControl)d).SelectedChanged?.Invoke(d, new SelectedChangedEventArgs(e.OldValue, e.NewValue));
         }
 
         // regular properties
         public object SelectedItem
         {
             get => GetValue(SelectedItemProperty);
-            set
-            {
-                object oldValue = GetValue(SelectedItemProperty);
-                SetValue(SelectedItemProperty, value);
-                
-                // Fire Event containing the previous and new tabs
-                SelectedChanged?.Invoke(this, new SelectedChangedEventArgs(oldValue, value));
-            }
+            set => SetValue(SelectedItemProperty, value);
         }
 
         public double HeaderHeight
@@ -160,6 +178,9 @@ namespace Fenlato.UI.Framework
                     foreach(var item in e.NewItems)
                         registerTabEvents(item);     
             }
+            // A selected tab that left the source gives way to the first remaining one.
+            else if (SelectedItem != null && !(ItemsSource?.Cast<object>().Contains(SelectedItem) ?? false))
+                SelectedItem = ItemsSource?.Cast<object>().FirstOrDefault();
         }
 
         private void OnItemsSourceChanged(object sender, EventArgs e)
@@ -170,10 +191,10 @@ namespace Fenlato.UI.Framework
             _tabs.ApplyTemplate();
 
             // Register events for each Tab
-            foreach(object item in ItemsSource)
+            foreach(object item in ItemsSource ?? new object[0])
                 registerTabEvents(item);
 
-            SelectedItem = ItemsSource.Cast<object>().FirstOrDefault();
+            SelectedItem = ItemsSource?.Cast<object>().FirstOrDefault();
         }
 
         // The value of SelectedItem will always be a reference to the data in the container
@@ -200,7 +221,7 @@ namespace Fenlato.UI.Framework
         {
             object selectedItem = null;
 
-            if (direction != 0)
+            if (direction != 0 && ItemsSource != null)
             {
                 var items = ItemsSource.Cast<object>();
                 int nextIndex = startIndex;

@@ -138,6 +138,10 @@ namespace Fenlato.UI.Framework
                         textMessage.Icon = GetSystemIconImageSource(System.Drawing.SystemIcons.Error);
                         textMessage.MessageForeground = Brushes.Red;
                         break;
+                    case Alert_Level.Success:
+                        textMessage.Icon = GetSystemIconImageSource(System.Drawing.SystemIcons.Information);
+                        textMessage.MessageForeground = Brushes.Green;
+                        break;
                 }
             }
         }

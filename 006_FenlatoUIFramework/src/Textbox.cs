@@ -114,13 +114,21 @@ namespace Fenlato.UI.Framework
                 border.CornerRadius = this.CornerRadius;
             }
 
-			// Each template application adds another GotFocus handler.
-			this.GotFocus += (_, __) =>
-			{
-				SelectAll();
-			};
+			// The handler is removed before it is added, so it runs once however often the
+			// template is applied.
+			this.GotFocus -= Textbox_GotFocus;
+			this.GotFocus += Textbox_GotFocus;
 
 			// Ensure initial Text reflects Value
+			UpdateTextFromValue();
+		}
+
+		private void Textbox_GotFocus(object sender, RoutedEventArgs e) => SelectAll();
+
+		// Once editing ends, the text shows the clamped or truncated Value.
+		protected override void OnLostFocus(RoutedEventArgs e)
+		{
+			base.OnLostFocus(e);
 			UpdateTextFromValue();
 		}
 

@@ -133,14 +133,22 @@ namespace Fenlato.UI.Framework
             UpdateThumbPosition(animate: true);
 
             // --- React to state & size changes ---
-            SizeChanged += (_, __) => UpdateThumbPosition(animate: true);
-            Checked += (_, __) => UpdateContent();
-            Unchecked += (_, __) => UpdateContent();
+            // Removed before being added, so a reapplied template attaches each handler once.
+            SizeChanged -= ToggleButton_SizeChanged;
+            SizeChanged += ToggleButton_SizeChanged;
+            Checked -= ToggleButton_UpdateContent;
+            Checked += ToggleButton_UpdateContent;
+            Unchecked -= ToggleButton_UpdateContent;
+            Unchecked += ToggleButton_UpdateContent;
 
             // --- Update content and colors ---
-            Loaded += (_, __) => UpdateContent();
+            Loaded -= ToggleButton_UpdateContent;
+            Loaded += ToggleButton_UpdateContent;
             UpdateContent();
         }
+
+        private void ToggleButton_SizeChanged(object sender, SizeChangedEventArgs e) => UpdateThumbPosition(animate: true);
+        private void ToggleButton_UpdateContent(object sender, RoutedEventArgs e) => UpdateContent();
 
         private void UpdateThumbPosition(bool animate = true)
         {

@@ -18,8 +18,8 @@ namespace Fenlato.UI.Framework.Converters
                 return null;
             }
 
-            // Unboxing to int throws for enums whose underlying type is not int.
-            return (double)((int)value);
+            // Converted through the enum's underlying value, whatever its integral type.
+            return System.Convert.ToDouble(value);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
@@ -39,12 +39,14 @@ namespace Fenlato.UI.Framework.Converters
             // Fractions are truncated toward zero, e.g. 2.9 becomes 2.
             int number = (int)(double)value;
 
-            var list = Enum.GetValues((Type)parameter).Cast<int>().ToList();
+            var list = Enum.GetValues((Type)parameter).Cast<object>().Select(v => System.Convert.ToInt32(v)).ToList();
             var list2 = Enum.GetNames((Type)parameter).ToList();
 
-            // Values and names are paired by position; a number matching no member gives -1 and
-            // the list access throws.
+            // Values and names are paired by position; a number matching no member leaves the
+            // source as it is.
             int ind = list.IndexOf((int)(double)value);
+            if (ind < 0)
+                return Binding.DoNothing;
 
             object enumObject = Enum.Parse((Type)parameter, list2[ind]);
 
