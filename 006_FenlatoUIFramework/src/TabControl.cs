@@ -108,7 +108,7 @@ namespace Fenlato.UI.Framework
 
             // Using a System.ComponentModel.DependencyPropertyDescriptor to monitor for changes 
             // to the ItemsSource property of the tabs control
-            var viewChangeNotifier = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(ItemsControl.ItemsSourceProperty, typeof(ItemsControl));
+            var viewChangeNotifier = ItemsSourceNotifier;
             if (viewChangeNotifier != null)
             {
                 viewChangeNotifier.AddValueChanged(_tabs, OnItemsSourceChanged);
