@@ -3257,7 +3257,7 @@ namespace IXROREL.BERT2
             details.AdapterMonitorAvailability = new List<ADAPTER_MONITOR>();
             details.AdapterVoltageMonitorAvailability = new List<ADAPTER_VOLTAGE_CURRENT_MONITOR>();
             details.AdapterCurrentMonitorAvailability = new List<ADAPTER_VOLTAGE_CURRENT_MONITOR>();
-            ulong CTLEAvailability = Options[0];
+            ulong CTLEAvailability = Options[(int)FWOPTIONS.FWOPT_CTLE];
             // Bit 1 (value 2) of word 0 marks CTLE availability. Bit 0 is not used here.
             details.CTLEAvailability = (CTLEAvailability & 2UL) != 0;
 
@@ -3266,8 +3266,8 @@ namespace IXROREL.BERT2
             // decoded pattern.
             PATTERN[] patterns = (PATTERN[])Enum.GetValues(typeof(PATTERN));
 
-            ulong txPatterns = Options[20];
-            ulong rxPatterns = Options[21];
+            ulong txPatterns = Options[(int)FWOPTIONS.FWOPT_SupportedTXPatterns];
+            ulong rxPatterns = Options[(int)FWOPTIONS.FWOPT_SupportedRXPatterns];
 
             for (int i = 0; i < patterns.Length; i++)
             {
@@ -3284,8 +3284,8 @@ namespace IXROREL.BERT2
                 }
             }
 
-            ulong highRates = Options[8];
-            ulong lowRates = Options[7];
+            ulong highRates = Options[(int)FWOPTIONS.FWOPT_MonitorClock_dividers_highrate];
+            ulong lowRates = Options[(int)FWOPTIONS.FWOPT_MonitorClock_dividers_lowrate];
             // Bit i selects dividerValues[i]. For example, a mask of 0b0000101 gives dividers 1
             // and 8.
             int[] dividerValues = { 1, 4, 8, 16, 32, 64, 128 };
@@ -3303,15 +3303,15 @@ namespace IXROREL.BERT2
                 }
             }
 
-            ulong eyeModes = Options[3];
+            ulong eyeModes = Options[(int)FWOPTIONS.FWOPT_ChipSetup];
             // Bit 4 sets EyeMode[0], bit 3 sets EyeMode[1], and bit 1 marks gray coding. For
             // example, a word of 0x1A sets all three.
             details.EyeMode[0] = (eyeModes & 16UL) != 0U;
             details.EyeMode[1] = (eyeModes & 8UL) != 0U;
             details.GrayCoding = (eyeModes & 2UL) != 0U;
 
-            ulong dspAvailability = Options[5];
-            ulong dspModesAvailability = Options[13];
+            ulong dspAvailability = Options[(int)FWOPTIONS.FWOPT_DFEavailability];
+            ulong dspModesAvailability = Options[(int)FWOPTIONS.FWOPT_DFE];
             int dspAvailChNum = details.DSPAvailability.Length;
             // Each of the first 16 bits of word 5 is the DSP availability of one channel.
             for (int i = 0; i < dspAvailChNum; i++)
@@ -3337,7 +3337,7 @@ namespace IXROREL.BERT2
             }
 
 
-            ulong setClocks = Options[6];
+            ulong setClocks = Options[(int)FWOPTIONS.FWOPT_ClockOUT];
             // The clock mode bits are not contiguous. Bits 0, 1, 2, 6 and 5 map to the listed
             // modes, and bits 3 and 4 are ignored.
             if ((setClocks & 1UL) != 0U)
@@ -3361,15 +3361,15 @@ namespace IXROREL.BERT2
                 details.ClockModes.Add(CLOCKMODE.CleanCLK);
             }
 
-            ulong histogram = Options[9];
+            ulong externalClock = Options[(int)FWOPTIONS.FWOPT_ExternalClock];
             // External clock availability is true for any nonzero value in word 9.
-            details.ExternalClockAvailability = histogram != 0;
+            details.ExternalClockAvailability = externalClock != 0;
 
-            ulong highHistogramBitData = Options[10];
-            ulong lowHistogramBitData = Options[11];
+            ulong histogramChannels = Options[(int)FWOPTIONS.FWOPT_Histogram];
+            ulong ffeTapsChannels = Options[(int)FWOPTIONS.FWOPT_FFEtaps];
 
 
-            ulong snrAvailability = Options[1];
+            ulong snrAvailability = Options[(int)FWOPTIONS.FWOPT_SNR];
             // The loop runs once per SNRFLAGS member. SNRAvailability has 4 slots, so an enum with
             // more than 4 members would throw IndexOutOfRangeException.
             for (int i = 0; i < System.Enum.GetValues(typeof(SNRFLAGS)).Length; i++)
@@ -3379,22 +3379,22 @@ namespace IXROREL.BERT2
                 details.SNRAvailability[i] = (snrAvailability & flagValue) != 0U;
             }
 
-            ulong boardRev = Options[25];
-            ulong ochForHistogram = Options[22];
-            ulong histogramType128bit = Options[23];
-            ulong fecType = Options[24];
+            ulong rxInvert = Options[(int)FWOPTIONS.FWOPT_RXinvert];
+            ulong txInvert = Options[(int)FWOPTIONS.FWOPT_TXinvert];
+            ulong fecType = Options[(int)FWOPTIONS.FWOPT_FECtype];
+            ulong fecLink = Options[(int)FWOPTIONS.FWOPT_FEClink];
 
-            ulong uint32hdrData = Options[12];
+            ulong fecChannels = Options[(int)FWOPTIONS.FWOPT_FEC];
 
-            details.FECType = (((histogramType128bit & 1UL) != 0) ? FECtypeFLAGS.SIMLTANEOUS : FECtypeFLAGS.SINGULAR);
-            details.FECLink = (((fecType & 1UL) != 0) ? FEClinkFLAGS.USERCONFIG : FEClinkFLAGS.AUTOCONFIG);
+            details.FECType = (((fecType & 1UL) != 0) ? FECtypeFLAGS.SIMLTANEOUS : FECtypeFLAGS.SINGULAR);
+            details.FECLink = (((fecLink & 1UL) != 0) ? FEClinkFLAGS.USERCONFIG : FEClinkFLAGS.AUTOCONFIG);
 
-            ulong BERHistograms = Options[17];
+            ulong berChannels = Options[(int)FWOPTIONS.FWOPT_BER];
 
-            ulong supportedLowNRZerrormodes = Options[31];
-            ulong supportedLowPAMerrormodes = Options[32];
-            ulong supportedHighNRZerrormodes = Options[33];
-            ulong supportedHighPAMerrormodes = Options[34];
+            ulong supportedLowNRZerrormodes = Options[(int)FWOPTIONS.FWOPT_FEC_NRZ_LOW];
+            ulong supportedLowPAMerrormodes = Options[(int)FWOPTIONS.FWOPT_FEC_PAM_LOW];
+            ulong supportedHighNRZerrormodes = Options[(int)FWOPTIONS.FWOPT_FEC_NRZ_HIGH];
+            ulong supportedHighPAMerrormodes = Options[(int)FWOPTIONS.FWOPT_FEC_PAM_HIGH];
 
             // Unlike the other loops, FEC modes are tested at the bit given by each enum member's
             // numeric value, not its position. For example, a mode with value 3 is tested against
@@ -3422,8 +3422,8 @@ namespace IXROREL.BERT2
                 }
             }
 
-            ulong lowRefClkDivider = Options[35];
-            ulong highRefClkDivider = Options[36];
+            ulong lowRefClkDivider = Options[(int)FWOPTIONS.FWOPT_RefClkLowRateDividers];
+            ulong highRefClkDivider = Options[(int)FWOPTIONS.FWOPT_RefClkHighRateDividers];
 
             // Low-rate bits 0 to 3 map to 64, 66, 165 and 170. High-rate bits 0 to 2 map to 165,
             // 170 and 340.
@@ -3450,8 +3450,8 @@ namespace IXROREL.BERT2
                 }
             }
 
-            ulong NRZerrorInsertions = Options[37];
-            ulong PAMerrorInsertions = Options[38];
+            ulong NRZerrorInsertions = Options[(int)FWOPTIONS.FWOPT_NRZErrorInsertion];
+            ulong PAMerrorInsertions = Options[(int)FWOPTIONS.FWOPT_PAMErrorInsertion];
             // NRZ and PAM insertion masks share the same bit-to-enum mapping, with bit i being the
             // i-th ERRORPATTERN value.
             ERRORPATTERN[] insertions = (ERRORPATTERN[])Enum.GetValues(typeof(ERRORPATTERN));
@@ -3476,10 +3476,10 @@ namespace IXROREL.BERT2
                 }
             }
 
-            ulong xtalkAvail = Options[26];
+            ulong xtalkAvail = Options[(int)FWOPTIONS.FWOPT_XTavailability];
             details.CrosstalkAvailability = ((xtalkAvail & 1UL) != 0);
 
-            ulong xtalkChipType = Options[27];
+            ulong xtalkChipType = Options[(int)FWOPTIONS.FWOPT_XTChipType];
 
             XTChipTypeFLAGS[] chiptypes = (XTChipTypeFLAGS[])Enum.GetValues(typeof(XTChipTypeFLAGS));
             for (int i = 0; i < chiptypes.Length; i++)
@@ -3491,7 +3491,7 @@ namespace IXROREL.BERT2
                 }
             }
 
-            ulong xtalkTxPatterns = Options[28];
+            ulong xtalkTxPatterns = Options[(int)FWOPTIONS.FWOPT_XTSupportedTXPatterns];
             for (int i = 0; i < patterns.Length; i++)
             {
                 ulong flagValue = 1UL << i;
@@ -3502,7 +3502,7 @@ namespace IXROREL.BERT2
                 }
             }
 
-            ulong xtalkTaps = Options[29];
+            ulong xtalkTaps = Options[(int)FWOPTIONS.FWOPT_XTTapsSupported];
             // CrosstalkSupportedTaps has 3 slots, so XTTapsFLAGS must not have more than 3
             // members.
             int noOftaps = System.Enum.GetValues(typeof(XTTapsFLAGS)).Length;
@@ -3512,7 +3512,7 @@ namespace IXROREL.BERT2
                 details.CrosstalkSupportedTaps[i] = (xtalkTaps & flagValue) != 0U;
             }
 
-            ulong xtalkSwing = Options[30];
+            ulong xtalkSwing = Options[(int)FWOPTIONS.FWOPT_XTSwing];
             details.CrosstalkSwing = (int)xtalkSwing;
             // This one pass decodes six per-channel masks. Bit i stands for channel index i, from
             // 0 to 15.
@@ -3520,73 +3520,73 @@ namespace IXROREL.BERT2
             {
                 ulong flagValue = 1UL << i;
 
-                if ((highHistogramBitData & flagValue) != 0U)
+                if ((histogramChannels & flagValue) != 0U)
                 {
                     details.HistogramAvailableChannels.Add(i);
                 }
 
-                if ((lowHistogramBitData & flagValue) != 0U)
+                if ((ffeTapsChannels & flagValue) != 0U)
                 {
                     details.FFETapsAvailableChannels.Add(i);
                 }
 
-                if ((boardRev & flagValue) != 0U)
+                if ((rxInvert & flagValue) != 0U)
                 {
                     details.SupportedRXInvert.Add(i);
                 }
 
-                if ((ochForHistogram & flagValue) != 0U)
+                if ((txInvert & flagValue) != 0U)
                 {
                     details.SupportedTXInvert.Add(i);
                 }
 
-                if ((uint32hdrData & flagValue) != 0U)
+                if ((fecChannels & flagValue) != 0U)
                 {
                     details.FECChannels.Add(i);
                 }
 
-                if ((BERHistograms & flagValue) != 0U)
+                if ((berChannels & flagValue) != 0U)
                 {
                     details.BERChannels.Add(i);
                 }
             }
 
-            ulong shallowLoopback = Options[39];
+            ulong shallowLoopback = Options[(int)FWOPTIONS.FWOPT_ShallowLoopback];
             details.shallowLoopbackAvailability = shallowLoopback != 0;
 
-            ulong PAMAvail = Options[40];
+            ulong PAMAvail = Options[(int)FWOPTIONS.FWOPT_PAMAvailability];
             details.PAMAvailability = PAMAvail;
 
-            ulong adapterFW = Options[41];
-            ulong adapterHW = Options[42];
+            ulong adapterFW = Options[(int)FWOPTIONS.FWOPT_Adapter_FW_rev];
+            ulong adapterHW = Options[(int)FWOPTIONS.FWOPT_Adapter_HW_rev];
 
             details.Adapter_FWRev = adapterFW;
             details.Adapter_HWRev = adapterHW;
 
-            ulong sadaptertypes = Options[43];
+            ulong adapterTypes = Options[(int)FWOPTIONS.FWOPT_Adapter_Type_Support];
 
-            if((sadaptertypes & 1UL) != 0)
+            if((adapterTypes & 1UL) != 0)
             {
                 details.SupportedAdapters.Add(ADAPTERTYPEVALUES.ADAPTERTYPE_QDD);
             }
-            if ((sadaptertypes & 2UL) != 0)
+            if ((adapterTypes & 2UL) != 0)
             {
                 details.SupportedAdapters.Add(ADAPTERTYPEVALUES.ADAPTERTYPE_QSFP);
             }
-            if ((sadaptertypes & 4UL) != 0)
+            if ((adapterTypes & 4UL) != 0)
             {
                 details.SupportedAdapters.Add(ADAPTERTYPEVALUES.ADAPTERTYPE_OSFP);
             }
-            if ((sadaptertypes & 8UL) != 0)
+            if ((adapterTypes & 8UL) != 0)
             {
                 details.SupportedAdapters.Add(ADAPTERTYPEVALUES.ADAPTERTYPE_SFP);
             }
-            if ((sadaptertypes & 16UL) != 0)
+            if ((adapterTypes & 16UL) != 0)
             {
                 details.SupportedAdapters.Add(ADAPTERTYPEVALUES.ADAPTERTYPE_SFP_DD);
             }
 
-            ulong adapterMonitor = Options[44];
+            ulong adapterMonitor = Options[(int)FWOPTIONS.FWOPT_Adapter_Monitor_Availability];
 
             if ((adapterMonitor & 1UL) != 0)
             {
@@ -3601,7 +3601,7 @@ namespace IXROREL.BERT2
                 details.AdapterMonitorAvailability.Add(ADAPTER_MONITOR.ADAPTER_MONITOR_TEMPERATURE);
             }
 
-            ulong adapterVMonitor = Options[45];
+            ulong adapterVMonitor = Options[(int)FWOPTIONS.FWOPT_Adapter_Voltage_Monitor_Availability];
 
             if ((adapterVMonitor & 1UL) != 0)
             {
@@ -3620,7 +3620,7 @@ namespace IXROREL.BERT2
                 details.AdapterVoltageMonitorAvailability.Add(ADAPTER_VOLTAGE_CURRENT_MONITOR.ADAPTER_VOLTAGEMONITOR_VCCRX);
             }
 
-            ulong adapterCMonitor = Options[46];
+            ulong adapterCMonitor = Options[(int)FWOPTIONS.FWOPT_Adapter_Current_Monitor_Availability];
 
             if ((adapterCMonitor & 1UL) != 0)
             {
@@ -3639,15 +3639,15 @@ namespace IXROREL.BERT2
                 details.AdapterCurrentMonitorAvailability.Add(ADAPTER_VOLTAGE_CURRENT_MONITOR.ADAPTER_VOLTAGEMONITOR_VCCRX);
             }
 
-            ulong adapterTMonitor = Options[47];
+            ulong adapterTMonitor = Options[(int)FWOPTIONS.FWOPT_Adapter_Temperature_Monitor_Availability];
 
             details.AdapterTemperatureMonitorAvailability = adapterTMonitor;
 
             // These two words are copied as raw limits without decoding.
-            details.TransceiverMaximumSequentialRead = Options[53];
-            details.TransceiverMaximumSequentialWrite = Options[54];
+            details.TransceiverMaximumSequentialRead = Options[(int)FWOPTIONS.FWOPT_Transceiver_Maximum_Sequential_Read];
+            details.TransceiverMaximumSequentialWrite = Options[(int)FWOPTIONS.FWOPT_Transceiver_Maximum_Sequential_Write];
 
-            ulong cdrChannelSource = Options[55];
+            ulong cdrChannelSource = Options[(int)FWOPTIONS.FWOPT_CDR_Channel_Source_Availability];
             for (int i = 0; i < MAXCHANNELS; i++)
             {
                 ulong flagValue = 1UL << i;
@@ -3659,7 +3659,7 @@ namespace IXROREL.BERT2
             }
 
             // Bit i adds the integer i itself to the list, not a looked-up divider value.
-            ulong cdrDividers = Options[57];
+            ulong cdrDividers = Options[(int)FWOPTIONS.FWOPT_CDR_Divider];
             for (int i = 0; i < MAXCHANNELS; i++)
             {
                 ulong flagValue = 1UL << i;
@@ -3670,13 +3670,13 @@ namespace IXROREL.BERT2
                 }
             }
 
-            details.VGAavailibility = Options[58];
+            details.VGAavailibility = Options[(int)FWOPTIONS.FWOPT_VGA_AVAILIBILTY];
 
-            details.ALBtype = Options[59];
+            details.ALBtype = Options[(int)FWOPTIONS.FWOPT_ALB_TYPE];
 
-            details.ALBratesfixed = Options[60];
+            details.ALBratesfixed = Options[(int)FWOPTIONS.FWOPT_ALB_RATES];
 
-            details.ALBVgaSetAvailability = Options[61];
+            details.ALBVgaSetAvailability = Options[(int)FWOPTIONS.FWOPT_ALB_VGA_GAIN_SET_Availability];
 
             return details;
         }
@@ -4123,13 +4123,13 @@ namespace IXROREL.BERT2
             {
                 // Page 0 upper area: 128 values starting at register 128. Buffer index i
                 // corresponds to register 128 + i.
-                if (apiTransceiverRead(mlbertmgr, transNum, (ushort)0, (ushort)128, (ushort)128, dataBuffer) != BERTMGR_STATUS.BERTMGR_SUCCESS)
+                if (apiTransceiverRead(mlbertmgr, transNum, 0, 128, 128, dataBuffer) != BERTMGR_STATUS.BERTMGR_SUCCESS)
                 {
                     throw new ConfigurationException();
                 }
                 // Page 1: 24 values starting at register 132. Buffer index j corresponds to
                 // register 132 + j.
-                if (apiTransceiverRead(mlbertmgr, transNum, (ushort)1, (ushort)132, (ushort)24, dataBuffer2) != BERTMGR_STATUS.BERTMGR_SUCCESS)
+                if (apiTransceiverRead(mlbertmgr, transNum, 1, 132, 24, dataBuffer2) != BERTMGR_STATUS.BERTMGR_SUCCESS)
                 {
                     throw new ConfigurationException();
                 }
@@ -4171,7 +4171,7 @@ namespace IXROREL.BERT2
             info.powerClass = ((POWER_CLASS)(dataBuffer[72] >> 5));
             info.maxCasePower = dataBuffer[73];
             info.lengthCopper = dataBuffer[74];
-            info.connectorType = (CONNECTOR_TYPE)((byte)dataBuffer[75]);
+            info.connectorType = (CONNECTOR_TYPE)dataBuffer[75];
 
             info.deviceTech = (DEVICE_TECHNOLOGY)(dataBuffer[84]);
 
@@ -4213,11 +4213,11 @@ namespace IXROREL.BERT2
             lock (syncLock)
             {
                 // The serial number is 16 characters from register 166 on page 0.
-                retStatus = apiTransceiverRead(mlbertmgr, transNum, (ushort)0, (ushort)166, (ushort)MAXCHANNELS, snBuffer);
+                retStatus = apiTransceiverRead(mlbertmgr, transNum, 0, 166, MAXCHANNELS, snBuffer);
                 // The three statuses are combined with bitwise OR before one check, so any
                 // non-success bit from any read leads to the throw.
-                retStatus |= apiTransceiverRead(mlbertmgr, transNum, (ushort)0, (ushort)1, (ushort)1, MSAbuffer);
-                retStatus |= apiTransceiverRead(mlbertmgr, transNum, (ushort)1, (ushort)145, (ushort)1, FUNCTbuffer);
+                retStatus |= apiTransceiverRead(mlbertmgr, transNum, 0, 1, 1, MSAbuffer);
+                retStatus |= apiTransceiverRead(mlbertmgr, transNum, 1, 145, 1, FUNCTbuffer);
             }
             if (retStatus != BERTMGR_STATUS.BERTMGR_SUCCESS)
             {
