@@ -5,7 +5,7 @@ using System.ComponentModel;
 
 namespace IXROREL.BERT2
 {
-    #region SecSharpEnums
+    #region Enums
     /// <summary>
     /// Values are single bits, so several monitors can be combined with bitwise OR into one mask;
     /// new members must use the next unused power of two, here 16384.
@@ -405,7 +405,7 @@ namespace IXROREL.BERT2
         WALK,
         WALK3
     }
-    #endregion SecSharpEnums
+    #endregion Enums
 
     #region Structs
     /// <summary>
@@ -795,7 +795,7 @@ namespace IXROREL.BERT2
     }
     #endregion Interfaces
 
-    #region SecSharpEnums
+    #region Enums
     /// <summary>
     /// If measurement multiplier is required, this enum select what kind of 
     /// reference clock will drive BERT block.
@@ -867,7 +867,7 @@ namespace IXROREL.BERT2
         /// </summary>
         FWOPTFLAG_LRDiv128 = 0x40,
     }
-    #endregion SecSharpEnums
+    #endregion Enums
     #region Internal
     internal interface ITransceiver
     {
