@@ -96,7 +96,7 @@ namespace Fenlato.UIUtilities.Chart
             // ticks are targeted.
             double width = ActualWidth / 60;
 
-            double delta = (double)(_maximum - _minimum);
+            double delta = _maximum - _minimum;
             if (delta <= 0) return;
             decimal axisStep = new decimal();
             // Start from the power of ten below the range; delta 37 gives exp 1 and step 10, delta

@@ -66,7 +66,7 @@ namespace Fenlato.UIUtilities.Chart
             _grid.ColumnDefinitions.Clear();
             // Roughly one tick slot per 60 pixels of height.
             double height = ActualHeight / 60;
-            double delta = (double)(_maximum - _minimum);
+            double delta = _maximum - _minimum;
             if (delta <= 0) return;
 
             int braceColumn = 0;

@@ -97,8 +97,6 @@ namespace Fenlato.UIUtilities.Chart
             set
             {
                 SetValue(PlotBackColorProperty, value);
-                var color = (value.Color.R << 16) +
-                    (value.Color.G << 8) + value.Color.R;
             }
         }
 
@@ -942,23 +940,23 @@ namespace Fenlato.UIUtilities.Chart
             graph.SetSize(width, height);
             byte[] myArray = graph.Draw(regenerate);
 
-            int redX = (int)width;
-            int redY = (int)height;
+            int pixelWidth = (int)width;
+            int pixelHeight = (int)height;
 
             // A zero width or height cannot create a WriteableBitmap, so the method returns before
             // creating it.
-            if (redY == 0 || redX == 0)
+            if (pixelHeight == 0 || pixelWidth == 0)
                 return;
 
             //Write Bytes to WriteableBitmap
-            WriteableBitmap TxtBitmap = new WriteableBitmap(redX, redY, dpiX, dpiY, PixelFormats.Bgra32, null);
+            WriteableBitmap bitmap = new WriteableBitmap(pixelWidth, pixelHeight, dpiX, dpiY, PixelFormats.Bgra32, null);
             // The stride is 4 bytes per pixel times the row width, matching Bgra32.
-            TxtBitmap.WritePixels(new Int32Rect(0, 0, redX, redY), myArray, (int)4 * redX, 0);
+            bitmap.WritePixels(new Int32Rect(0, 0, pixelWidth, pixelHeight), myArray, 4 * pixelWidth, 0);
             // Freezing makes the bitmap read-only and lets it be shared with the render thread.
-            TxtBitmap.Freeze();
+            bitmap.Freeze();
 
 
-            this.GraphImage = TxtBitmap;
+            this.GraphImage = bitmap;
             // GraphImage is a plain auto-property, so the binding only updates through this
             // explicit notification.
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("GraphImage"));
@@ -1014,8 +1012,8 @@ namespace Fenlato.UIUtilities.Chart
             }
 
 
-            int redX = (int)width;
-            int redY = (int)height;
+            int pixelWidth = (int)width;
+            int pixelHeight = (int)height;
 
             int cnt = this._seriesInfos.Where(s => s.IsVisible).Count();
             // One slot for the background plus one for each visible series; a visible series
@@ -1043,14 +1041,14 @@ namespace Fenlato.UIUtilities.Chart
                     myArrays[cnt2++] = SeriesImage[series.SeriesName];
                 }
             }
-            // The merged array is expected to hold redY rows of redX Bgra32 pixels, the size the
+            // The merged array is expected to hold pixelHeight rows of pixelWidth Bgra32 pixels, the size the
             // bitmap is created with next.
-            image = graph.GetMergedArray(myArrays, redY, redX);
+            image = graph.GetMergedArray(myArrays, pixelHeight, pixelWidth);
 
             //Write Bytes to WriteableBitmap
-            WriteableBitmap TxtBitmap = new WriteableBitmap(redX, redY, dpiX, dpiY, PixelFormats.Bgra32, null);
-            TxtBitmap.WritePixels(new Int32Rect(0, 0, redX, redY), image, (int)4 * redX, 0);
-            this.GraphImage = TxtBitmap;
+            WriteableBitmap bitmap = new WriteableBitmap(pixelWidth, pixelHeight, dpiX, dpiY, PixelFormats.Bgra32, null);
+            bitmap.WritePixels(new Int32Rect(0, 0, pixelWidth, pixelHeight), image, 4 * pixelWidth, 0);
+            this.GraphImage = bitmap;
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("GraphImage"));
         }
         /// <summary>
