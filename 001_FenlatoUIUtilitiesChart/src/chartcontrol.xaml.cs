@@ -1072,8 +1072,7 @@ namespace Fenlato.UIUtilities.Chart
 
 
             this.graph.SetSize(width, height);
-            byte[] myArray = null;
-            myArray = graph.GetBackgroundLayer();
+            byte[] myArray = graph.GetBackgroundLayer();
 
             string name = "Background";
 
@@ -1101,8 +1100,7 @@ namespace Fenlato.UIUtilities.Chart
 
 
             this.graph.SetSize(width, height);
-            byte[] myArray = null;
-            myArray = graph.GetBackgroundLayer();
+            byte[] myArray = graph.GetBackgroundLayer();
 
             string name = "Background";
 
@@ -1225,9 +1223,7 @@ namespace Fenlato.UIUtilities.Chart
             }
 
             this.graph.SetSize(width, height);
-            byte[] myArray = null;
-
-            myArray = graph.Draw(SeriesName);
+            byte[] myArray = graph.Draw(SeriesName);
 
             if (SeriesImage.ContainsKey(SeriesName))
                 SeriesImage[SeriesName] = myArray;
@@ -1262,9 +1258,7 @@ namespace Fenlato.UIUtilities.Chart
             //high speed rerendering
 
             this.graph.SetSize(width, height);
-            byte[] myArray = null;
-
-            myArray = graph.Draw(SeriesName);
+            byte[] myArray = graph.Draw(SeriesName);
 
             if (SeriesImageBlurr.ContainsKey(SeriesName))
                 SeriesImageBlurr[SeriesName] = myArray;
