@@ -12,7 +12,7 @@ namespace Fenlato.UI.Framework
     {
         #region DependencyProperties
 
-        public static DependencyProperty IpProperty = DependencyProperty.Register("Ip", typeof(string), typeof(IPTextBox), new PropertyMetadata(onCustomerChangedChangedCallback));        
+        public static DependencyProperty IpProperty = DependencyProperty.Register("Ip", typeof(string), typeof(IPTextBox), new PropertyMetadata(OnIpChangedCallback));        
         
         public static DependencyProperty IpTextBoxForeBrushProperty = DependencyProperty.Register("IpTextBoxForeBrush", typeof(System.Windows.Media.Brush), typeof(IPTextBox), new PropertyMetadata());
         public static DependencyProperty IpTextBoxBackgroundBrushProperty = DependencyProperty.Register("IpTextBoxBackgroundBrush", typeof(System.Windows.Media.Brush), typeof(IPTextBox), new PropertyMetadata());
@@ -75,7 +75,7 @@ namespace Fenlato.UI.Framework
             set { SetValue(IpTextBoxBordersBrushProperty, value); }
         }
 
-        private static void onCustomerChangedChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        private static void OnIpChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var IPBox = (IPTextBox)d;
             var propName = e.Property.Name;
@@ -257,7 +257,7 @@ namespace Fenlato.UI.Framework
                 }
                 _part = TxtValue.Text.Substring(_prevDot + 1, _nextDot - _prevDot - 1).Trim();
 
-                int dot_Count = TxtValue.Text.Substring(0, TxtValue.SelectionStart).Count<char>((Func<char, bool>)(c => c == '.')); 
+                int dot_Count = TxtValue.Text.Substring(0, TxtValue.SelectionStart).Count(c => c == '.'); 
                 // A field already holding three digits takes no more input unless a selection is
                 // being replaced.
                 if (_part.Trim().Length < 3 || TxtValue.SelectionLength > 0)
@@ -271,12 +271,12 @@ namespace Fenlato.UI.Framework
                             // Maps the digit key to its character: Key.D0 is 34 and '0' is 48, so
                             // adding 14 gives the digit's code (Key.D7, 41, becomes '7', 55).
                             this._result = this._result.Substring(0, TxtValue.SelectionStart) + new string((char)((int)current_key + 14), 1) + this._result.Substring(TxtValue.SelectionStart);
-                            string[] strArray1 = TxtValue.Text.Split('.');
-                            string[] strArray2 = this._result.Split('.');
-                            if (strArray1[dot_Count].Trim(' ').Length > 0)
+                            string[] oldParts = TxtValue.Text.Split('.');
+                            string[] newParts = this._result.Split('.');
+                            if (oldParts[dot_Count].Trim(' ').Length > 0)
                             {
-                                string strOrijPart = formatPart(strArray1[dot_Count].Replace(" ", ""));
-                                string strFormattedPart = formatPart(strArray2[dot_Count].Replace(" ", ""));
+                                string strOrijPart = formatPart(oldParts[dot_Count].Replace(" ", ""));
+                                string strFormattedPart = formatPart(newParts[dot_Count].Replace(" ", ""));
                                 // Formatting re-centres the field, so the caret moves by the
                                 // change in leading padding as well as by the typed character.
                                 // Without this, the caret would drift out of step with the digits.
@@ -300,12 +300,12 @@ namespace Fenlato.UI.Framework
                                 str += ". ";
                             str += this._result.Substring(TxtValue.SelectionStart + TxtValue.SelectionLength);
                             this._result = str;
-                            string[] source3 = this._result.Split('.');
+                            string[] fields = this._result.Split('.');
                             // When the typed digit is the only content of its field, the caret
                             // goes to the end of that field's digits, just before the next dot.
-                            if (source3[dot_Count].Trim().Length == 1)
+                            if (fields[dot_Count].Trim().Length == 1)
                             {
-                                this._result = formatPart(source3[0].Trim()) + "." + formatPart(source3[1].Trim()) + "." + formatPart(source3[2].Trim()) + "." + formatPart(source3[3].Trim());
+                                this._result = formatPart(fields[0].Trim()) + "." + formatPart(fields[1].Trim()) + "." + formatPart(fields[2].Trim()) + "." + formatPart(fields[3].Trim());
                                 this._nextDot = this._result.IndexOf('.', TxtValue.SelectionStart);
                                 this._ci = this._nextDot - 1;
                                 shift = 0;
@@ -316,10 +316,10 @@ namespace Fenlato.UI.Framework
                         else
                         {
                             this._result = this._result.Substring(0, TxtValue.SelectionStart) + new string((char)((int)current_key + 14), 1) + this._result.Substring(TxtValue.SelectionStart + TxtValue.SelectionLength);
-                            string[] strArray1 = TxtValue.Text.Split('.');
-                            string[] strArray2 = this._result.Split('.');
-                            string strOrijPart = formatPart(strArray1[dot_Count].Replace(" ", ""));
-                            string strFormattedPart = formatPart(strArray2[dot_Count].Replace(" ", ""));
+                            string[] oldParts = TxtValue.Text.Split('.');
+                            string[] newParts = this._result.Split('.');
+                            string strOrijPart = formatPart(oldParts[dot_Count].Replace(" ", ""));
+                            string strFormattedPart = formatPart(newParts[dot_Count].Replace(" ", ""));
                             shift += strFormattedPart.Length - strFormattedPart.TrimStart(' ').Length - (strOrijPart.Length - strOrijPart.TrimStart(' ').Length);
                         }
                     }
@@ -362,27 +362,27 @@ namespace Fenlato.UI.Framework
                         _part = TxtValue.Text.Substring(_prevDot + 1, _nextDot - _prevDot - 1);
                         int trimLenth = _part.Trim().Length;
 
-                        _currentPartIndex = TxtValue.Text.Substring(0, TxtValue.CaretIndex).Count<char>((Func<char, bool>)(c => c == '.'));
-                        int num3 = 0;
+                        _currentPartIndex = TxtValue.Text.Substring(0, TxtValue.CaretIndex).Count(c => c == '.');
+                        int padding = 0;
 
-                        // num3 is the number of empty digit slots in a three-digit field, so ss is
+                        // padding is the number of empty digit slots in a three-digit field, so caretOffset is
                         // zero exactly when the caret sits just before the field's first digit.
                         switch (trimLenth)
                         {
                             case 1:
-                                num3 = 2;
+                                padding = 2;
                                 break;
                             case 2:
-                                num3 = 1;
+                                padding = 1;
                                 break;
                         }
 
-                        int ss = TxtValue.CaretIndex - _prevDot - 1 - _spaceCount - num3;
+                        int caretOffset = TxtValue.CaretIndex - _prevDot - 1 - _spaceCount - padding;
 
                         // At the start of a field, or in an empty field, Backspace only moves the
                         // caret back over dots and padding to the previous digit; it deletes
                         // nothing.
-                        if ((string.IsNullOrEmpty(_part.Trim()) || ss == 0) && string.IsNullOrEmpty(TxtValue.SelectedText))
+                        if ((string.IsNullOrEmpty(_part.Trim()) || caretOffset == 0) && string.IsNullOrEmpty(TxtValue.SelectedText))
                         {
                             _index = TxtValue.CaretIndex - 1;
                             _countDots = 0;
@@ -446,7 +446,7 @@ namespace Fenlato.UI.Framework
                         if (_nextDot == -1)
                             _nextDot = TxtValue.Text.Length - 1;
                         _part = TxtValue.Text.Substring(_prevDot + 1, _nextDot - _prevDot - 1);
-                        _currentPartIndex = TxtValue.Text.Substring(0, TxtValue.CaretIndex).Count<char>((Func<char, bool>)(c => c == '.'));
+                        _currentPartIndex = TxtValue.Text.Substring(0, TxtValue.CaretIndex).Count(c => c == '.');
 
                         // An empty field deletes nothing; instead the caret walks forward to the
                         // next field that has content, and the loop stops at the last field.
@@ -467,7 +467,7 @@ namespace Fenlato.UI.Framework
                                 }
 
                                 _part = TxtValue.Text.Substring(_prevDot + 1, _nextDot - _prevDot - 1);
-                                _currentPartIndex = TxtValue.Text.Substring(0, _prevDot).Count<char>((Func<char, bool>)(c => c == '.'));
+                                _currentPartIndex = TxtValue.Text.Substring(0, _prevDot).Count(c => c == '.');
                                 TxtValue.CaretIndex = _prevDot + _part.Trim().Length;
                             }
                         }
@@ -701,28 +701,28 @@ namespace Fenlato.UI.Framework
                     return;
                 if (TxtValue.Text[TxtValue.CaretIndex] != ' ' && TxtValue.Text[TxtValue.CaretIndex] != '.')
                     return;
-                int num1 = TxtValue.Text.IndexOf('.', TxtValue.CaretIndex);
-                int val2 = TxtValue.CaretIndex - 1;
-                for (; val2 >= 0; --val2)
+                int nextDot = TxtValue.Text.IndexOf('.', TxtValue.CaretIndex);
+                int prevDot = TxtValue.CaretIndex - 1;
+                for (; prevDot >= 0; --prevDot)
                 {
-                    if (TxtValue.Text[val2] == '.')
+                    if (TxtValue.Text[prevDot] == '.')
                         break;
                 }
 
-                if (num1 == -1)
-                    num1 = TxtValue.Text.Length - 1;
-                int num3 = val2 + 1;
+                if (nextDot == -1)
+                    nextDot = TxtValue.Text.Length - 1;
+                int partStart = prevDot + 1;
                 // An empty field puts the caret in the middle of its padding.
-                if (TxtValue.Text.Substring(num3, num1 - num3 - 1).Trim() == "")
+                if (TxtValue.Text.Substring(partStart, nextDot - partStart - 1).Trim() == "")
                 {
                     _handlingCaret = true;
-                    TxtValue.CaretIndex = (num1 + num3) / 2;
+                    TxtValue.CaretIndex = (nextDot + partStart) / 2;
                     _handlingCaret = false;
                 }
                 else
                 {
-                    int ll = TxtValue.CaretIndex; 
-                    int rl = TxtValue.CaretIndex;
+                    int left = TxtValue.CaretIndex; 
+                    int right = TxtValue.CaretIndex;
 
                     bool lflag = false;
                     bool rflag = false;
@@ -732,44 +732,44 @@ namespace Fenlato.UI.Framework
                     // and rflag record the choice.
                     while (true)
                     {
-                        if (ll <= 0)
+                        if (left <= 0)
                         {
                             lflag = true;
                             rflag = false;
                             break;
                         }
-                        if (rl >= TxtValue.Text.Length - 1)
+                        if (right >= TxtValue.Text.Length - 1)
                         {
                             lflag = false;
                             rflag = true;
                             break;
                         }
 
-                        ll--;
-                        rl++;
+                        left--;
+                        right++;
 
-                        if (TxtValue.Text[ll] >= '0' && TxtValue.Text[ll] <= '9')
+                        if (TxtValue.Text[left] >= '0' && TxtValue.Text[left] <= '9')
                         {
                             lflag = false;
                             rflag = false;
                             break;
                         }
 
-                        if (TxtValue.Text[ll] == '.')
+                        if (TxtValue.Text[left] == '.')
                         {
                             lflag = true;
                             rflag = false;
                             break;
                         }
 
-                        if (TxtValue.Text[rl] >= '0' && TxtValue.Text[rl] <= '9')
+                        if (TxtValue.Text[right] >= '0' && TxtValue.Text[right] <= '9')
                         {
                             lflag = true;
                             rflag = true;
                             break;
                         }
 
-                        if (TxtValue.Text[rl] == '.')
+                        if (TxtValue.Text[right] == '.')
                         {
                             lflag = false;
                             rflag = true;
@@ -779,9 +779,9 @@ namespace Fenlato.UI.Framework
 
                     int index;
                     if (rflag)
-                        index = rl;
+                        index = right;
                     else
-                        index = ll;
+                        index = left;
                     int step = lflag ? 1 : -1;
                     while (TxtValue.Text[index] < '0' || TxtValue.Text[index] > '9')
                         index += step;
@@ -800,20 +800,20 @@ namespace Fenlato.UI.Framework
             // of digit widths left over after the text itself, truncated to an int. Each pass adds
             // one space on both sides, so with _perPart worth 9 digits and a 1-character part, 8
             // passes give 8 spaces on each side.
-            double num = (int)((this._perPart - part.Length * this._nbrWidth) / this._nbrWidth);
-            string str = part;
-            // When the part is wider than the slot, num is zero or negative and the part is
+            double padCount = (int)((this._perPart - part.Length * this._nbrWidth) / this._nbrWidth);
+            string padded = part;
+            // When the part is wider than the slot, padCount is zero or negative and the part is
             // returned unpadded.
-            for (int index = 0; (double)index < num; ++index)
-                str = " " + str + " ";
-            return str;
+            for (int index = 0; index < padCount; ++index)
+                padded = " " + padded + " ";
+            return padded;
         }
 
         private bool IsEmptyPart(int index)
         {
-            int num1 = TxtValue.Text.IndexOf('.', index);
-            int num2 = StringExtensions.IndexOfReversed(TxtValue.Text, '.', index);
-            return TxtValue.Text.Substring(num2 + 1, num1 - num2 - 1).Trim().Length == 0;
+            int nextDot = TxtValue.Text.IndexOf('.', index);
+            int prevDot = StringExtensions.IndexOfReversed(TxtValue.Text, '.', index);
+            return TxtValue.Text.Substring(prevDot + 1, nextDot - prevDot - 1).Trim().Length == 0;
         }
 
         private void OnClipboardPaste(object sender, DataObjectPastingEventArgs e)
@@ -822,44 +822,44 @@ namespace Fenlato.UI.Framework
             // always re-split into four padded fields.
             e.CancelCommand();
             _handlingCaret = false;
-            string text1 = TxtValue.Text;
-            string[] strArray = text1.Split('.');
-            int num1 = text1.Substring(0, TxtValue.CaretIndex).Count(c => c == '.');
+            string text = TxtValue.Text;
+            string[] parts = text.Split('.');
+            int partIndex = text.Substring(0, TxtValue.CaretIndex).Count(c => c == '.');
             int caretIndex = TxtValue.CaretIndex;
-            string text2 = Clipboard.GetText();
+            string pasted = Clipboard.GetText();
             // Only digits and dots can be pasted, as only they can be typed.
-            if (!text2.Replace(" ", "").All(c => (c >= '0' && c <= '9') || c == '.'))
+            if (!pasted.Replace(" ", "").All(c => (c >= '0' && c <= '9') || c == '.'))
                 return;
-            if (((IEnumerable<char>)text2).Contains('.'))
+            if (pasted.Contains('.'))
             {
                 if (TxtValue.SelectionLength == 0)
                 {
-                    string[] strArray1 = text2.Split('.');
+                    string[] pastedParts = pasted.Split('.');
                     // A whole address replaces all four fields only when it splits into exactly
                     // four parts; any other dotted text leaves the fields unchanged.
-                    if (strArray1.Length == 4 && strArray1.All(p => p.Trim().Length <= 3))
+                    if (pastedParts.Length == 4 && pastedParts.All(p => p.Trim().Length <= 3))
                     {
-                        for (int index = 0; index < strArray1.Length; ++index)
-                            strArray[index] = strArray1[index].Trim();
-                        text1 = formatPart(strArray[0]) + "." + formatPart(strArray[1]) + "." + formatPart(strArray[2]) + "." + formatPart(strArray[3]);
+                        for (int index = 0; index < pastedParts.Length; ++index)
+                            parts[index] = pastedParts[index].Trim();
+                        text = formatPart(parts[0]) + "." + formatPart(parts[1]) + "." + formatPart(parts[2]) + "." + formatPart(parts[3]);
                     }
 
                     caretIndex = TxtValue.Text.Length;
                 }
                 else
                 {
-                    int num2 = text1.Substring(TxtValue.SelectionStart, TxtValue.SelectionLength).Count(c => c == '.');
-                    int count = text2.Count(c => c == '.');
+                    int selectedDots = text.Substring(TxtValue.SelectionStart, TxtValue.SelectionLength).Count(c => c == '.');
+                    int count = pasted.Count(c => c == '.');
                     // A paste over a selection must bring the same number of dots as it removes,
                     // otherwise the field count would change; a mismatched paste is dropped.
-                    if (count != num2)
+                    if (count != selectedDots)
                         return;
-                    string text3 = text1.Substring(0, TxtValue.SelectionStart) + text2 + text1.Substring(TxtValue.SelectionStart + TxtValue.SelectionLength);
-                    strArray = text3.Replace(" ", "").Split('.');
+                    string merged = text.Substring(0, TxtValue.SelectionStart) + pasted + text.Substring(TxtValue.SelectionStart + TxtValue.SelectionLength);
+                    parts = merged.Replace(" ", "").Split('.');
                     // A field that would end up longer than three characters cancels the paste.
-                    if (strArray[num1].Length > 3)
+                    if (parts[partIndex].Length > 3)
                         return;
-                    text1 = formatPart(strArray[0]) + "." + formatPart(strArray[1]) + "." + formatPart(strArray[2]) + "." + formatPart(strArray[3]);
+                    text = formatPart(parts[0]) + "." + formatPart(parts[1]) + "." + formatPart(parts[2]) + "." + formatPart(parts[3]);
                     caretIndex = TxtValue.SelectionLength + TxtValue.SelectionStart;
                 }
             }
@@ -868,51 +868,51 @@ namespace Fenlato.UI.Framework
                 if (TxtValue.SelectionLength == 0)
                 {
                     // A full field takes no pasted digits.
-                    if (strArray[num1].Trim().Length >= 3)
+                    if (parts[partIndex].Trim().Length >= 3)
                         return;
-                    text1 = text1.Substring(0, TxtValue.CaretIndex) + text2.Replace(" ", "") + text1.Substring(TxtValue.CaretIndex);
-                    strArray = text1.Replace(" ", "").Split('.');
-                    if (strArray[num1].Trim().Length > 3)
+                    text = text.Substring(0, TxtValue.CaretIndex) + pasted.Replace(" ", "") + text.Substring(TxtValue.CaretIndex);
+                    parts = text.Replace(" ", "").Split('.');
+                    if (parts[partIndex].Trim().Length > 3)
                         return;
-                    text1 = formatPart(strArray[0]) + "." + formatPart(strArray[1]) + "." + formatPart(strArray[2]) + "." + formatPart(strArray[3]);
+                    text = formatPart(parts[0]) + "." + formatPart(parts[1]) + "." + formatPart(parts[2]) + "." + formatPart(parts[3]);
                 }
                 else
                 {
-                    int count = text1.Substring(TxtValue.SelectionStart, TxtValue.SelectionLength).Count(c => c == '.');
-                    string text3 = text1.Substring(0, TxtValue.SelectionStart) + text2.Replace(" ", "");
+                    int count = text.Substring(TxtValue.SelectionStart, TxtValue.SelectionLength).Count(c => c == '.');
+                    string head = text.Substring(0, TxtValue.SelectionStart) + pasted.Replace(" ", "");
                     for (int index = 0; index < count; ++index)
-                        text3 += ".";
-                    string text4 = text3 + text1.Substring(TxtValue.SelectionStart + TxtValue.SelectionLength);
-                    strArray = text4.Replace(" ", "").Split('.');
-                    if (strArray[num1].Length > 3)
+                        head += ".";
+                    string merged = head + text.Substring(TxtValue.SelectionStart + TxtValue.SelectionLength);
+                    parts = merged.Replace(" ", "").Split('.');
+                    if (parts[partIndex].Length > 3)
                         return;
-                    text1 = formatPart(strArray[0]) + "." + formatPart(strArray[1]) + "." + formatPart(strArray[2]) + "." + formatPart(strArray[3]);
+                    text = formatPart(parts[0]) + "." + formatPart(parts[1]) + "." + formatPart(parts[2]) + "." + formatPart(parts[3]);
                 }
             }
 
-            TxtValue.Text = text1;
+            TxtValue.Text = text;
             SetValue(IpProperty, TxtValue.Text.Replace(" ", ""));
             // The caret is placed after the pasted text, counted in raw clipboard characters, so
             // padding added by formatting is not included.
-            TxtValue.CaretIndex = caretIndex + text2.Length;
+            TxtValue.CaretIndex = caretIndex + pasted.Length;
         }
 
         private void ValidateIP()
         {
-            string[] strArray;
+            string[] parts;
             // A null, empty or malformed Ip shows four empty fields rather than failing.
             if (string.IsNullOrEmpty(Ip))
             {
-                strArray = new string[] { "", "", "", "" };
+                parts = new string[] { "", "", "", "" };
             }
             else
             {
-                strArray = Ip.Split('.');
-                if (strArray.Length != 4)
-                    strArray = new string[] { "", "", "", "" };
+                parts = Ip.Split('.');
+                if (parts.Length != 4)
+                    parts = new string[] { "", "", "", "" };
             }
 
-            TxtValue.Text = (formatPart(strArray[0]) + "." + formatPart(strArray[1]) + "." + formatPart(strArray[2]) + "." + formatPart(strArray[3]));
+            TxtValue.Text = (formatPart(parts[0]) + "." + formatPart(parts[1]) + "." + formatPart(parts[2]) + "." + formatPart(parts[3]));
         }
     }
 }
