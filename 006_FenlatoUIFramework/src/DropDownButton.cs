@@ -149,7 +149,7 @@ namespace Fenlato.UI.Framework
             }
             else
             {
-                if ((object)di.Item == (object)SelectedItem)
+                if (di.Item == SelectedItem)
                 {
                     SelectedItem = null;
 

@@ -39,16 +39,16 @@ namespace Fenlato.UI.Framework.Converters
             // Fractions are truncated toward zero, e.g. 2.9 becomes 2.
             int number = (int)(double)value;
 
-            var list = Enum.GetValues((Type)parameter).Cast<object>().Select(v => System.Convert.ToInt32(v)).ToList();
-            var list2 = Enum.GetNames((Type)parameter).ToList();
+            var values = Enum.GetValues((Type)parameter).Cast<object>().Select(v => System.Convert.ToInt32(v)).ToList();
+            var names = Enum.GetNames((Type)parameter).ToList();
 
             // Values and names are paired by position; a number matching no member leaves the
             // source as it is.
-            int ind = list.IndexOf((int)(double)value);
-            if (ind < 0)
+            int index = values.IndexOf(number);
+            if (index < 0)
                 return Binding.DoNothing;
 
-            object enumObject = Enum.Parse((Type)parameter, list2[ind]);
+            object enumObject = Enum.Parse((Type)parameter, names[index]);
 
             return enumObject;
         }
