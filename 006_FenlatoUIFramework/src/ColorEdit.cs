@@ -65,13 +65,13 @@ namespace Fenlato.UI.Framework
             SelectedColorProperty = DependencyProperty.Register("SelectedColor", typeof(Color), typeof(ColorEdit),
                 new PropertyMetadata(selectedColorChanged));
             SelectedColorRProperty = DependencyProperty.Register("SelectedColorR", typeof(byte), typeof(ColorEdit),
-                new PropertyMetadata(selectedColorRChanged));
-            // All three channel properties share selectedColorRChanged, which rebuilds
+                new PropertyMetadata(selectedColorChannelChanged));
+            // All three channel properties share selectedColorChannelChanged, which rebuilds
             // SelectedColor from R, G and B together.
             SelectedColorGProperty = DependencyProperty.Register("SelectedColorG", typeof(byte), typeof(ColorEdit),
-                new PropertyMetadata(selectedColorRChanged));
+                new PropertyMetadata(selectedColorChannelChanged));
             SelectedColorBProperty = DependencyProperty.Register("SelectedColorB", typeof(byte), typeof(ColorEdit),
-                new PropertyMetadata(selectedColorRChanged));
+                new PropertyMetadata(selectedColorChannelChanged));
 
             ColorEditForeBrushProperty = DependencyProperty.Register("ColorEditForeBrush", typeof(Brush),
                 typeof(ColorEdit));
@@ -97,7 +97,7 @@ namespace Fenlato.UI.Framework
         private static void selectedColorChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
         {
             var colorEdit = sender as ColorEdit;
-            // Each channel write goes back through selectedColorRChanged. That callback does
+            // Each channel write goes back through selectedColorChannelChanged. That callback does
             // nothing while _isSelecting is set, which it is for these writes, so the colour is
             // not rebuilt from half-updated channels.
             bool selecting = colorEdit._isSelecting;
@@ -126,7 +126,7 @@ namespace Fenlato.UI.Framework
             set { SetValue(SelectedColorProperty, value); }
         }
 
-        private static void selectedColorRChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
+        private static void selectedColorChannelChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
         {
             // Skipped during a palette drag. The drag has already set SelectedColor, and the
             // channels are only following it.

@@ -189,7 +189,7 @@ namespace Fenlato.UI.Framework
                     if (TxtValue.SelectionLength == 0)
                     {
                         _index = TxtValue.CaretIndex;
-                        bool flag = _index < TxtValue.Text.Length - 1;
+                        bool moveToNextPart = _index < TxtValue.Text.Length - 1;
                         _nextDot = TxtValue.Text.IndexOf('.', _index);
                         if (_nextDot == -1 || IsEmptyPart(_index))
                         {
@@ -208,11 +208,11 @@ namespace Fenlato.UI.Framework
 
                             if (TxtValue.Text[_index] != ' ' && TxtValue.Text[_index] != '.')
                             {
-                                flag = false;
+                                moveToNextPart = false;
                                 e.Handled = true;
                             }
 
-                            if (flag)
+                            if (moveToNextPart)
                                 MoveCaretToNextPart(e);
                         }
                     }
@@ -626,18 +626,18 @@ namespace Fenlato.UI.Framework
 
         private void MoveCaretToNextPart(KeyEventArgs e)
         {
-            bool flag = true;
+            bool onlyPadding = true;
             for (int i = TxtValue.CaretIndex; i < TxtValue.Text.Length; i++)
             {
                 if (TxtValue.Text[i] != ' ')
                 {
-                    flag = false;
+                    onlyPadding = false;
                     break;
                 }
             }
 
             // Only padding remains to the right, so the caret stays where it is.
-            if (flag)
+            if (onlyPadding)
             {
                 e.Handled = true;
             }

@@ -81,21 +81,21 @@ namespace Fenlato.UI.Framework
             // An empty list is left untouched, so toggling the ordering before any object is
             // selected does nothing.
             if (PropertyDescriptors.Count == 0) return;
-            var temp = new System.Collections.Generic.List<Fenlato.UI.Framework.PropertyGrid.PropertyDescriptor>();
+            var ordered = new System.Collections.Generic.List<Fenlato.UI.Framework.PropertyGrid.PropertyDescriptor>();
             if (IsOrderedAlphabetically)
             {
                 // OrderBy is a stable sort, so properties with equal display names keep their
                 // reflection order.
-                temp = PropertyDescriptors.OrderBy(p => p.DisplayName).ToList();
+                ordered = PropertyDescriptors.OrderBy(p => p.DisplayName).ToList();
             }
-            else temp = PropertyDescriptors.OrderBy(p => p.Order).ToList();
+            else ordered = PropertyDescriptors.OrderBy(p => p.Order).ToList();
 
             // The collection is cleared and refilled in place rather than replaced, so bindings to
             // the same ObservableCollection instance see the new order without a
             // PropertyDescriptors change notification.
             PropertyDescriptors.Clear();
-            foreach (var p in temp) PropertyDescriptors.Add(p);
-            temp.Clear();
+            foreach (var p in ordered) PropertyDescriptors.Add(p);
+            ordered.Clear();
         }
 
         private void getProperties()
