@@ -36,7 +36,7 @@ namespace Fenlato.UI.Framework
         private int _nextDot = 0;
         private int _prevDot = 0;
         private string _result;
-        private int _ci = 0;
+        private int _caretIndex = 0;
         private int _currentPartIndex = 0;
         private int _index = 0;
         private int _countDots = 0;
@@ -243,7 +243,7 @@ namespace Fenlato.UI.Framework
                 }
 
                 _handlingCaret = false;
-                _ci = TxtValue.SelectionStart;
+                _caretIndex = TxtValue.SelectionStart;
                 _nextDot = TxtValue.Text.IndexOf('.', TxtValue.SelectionStart);
                 if (_nextDot == -1)
                     _nextDot = TxtValue.Text.Length - 1;
@@ -307,7 +307,7 @@ namespace Fenlato.UI.Framework
                             {
                                 this._result = formatPart(fields[0].Trim()) + "." + formatPart(fields[1].Trim()) + "." + formatPart(fields[2].Trim()) + "." + formatPart(fields[3].Trim());
                                 this._nextDot = this._result.IndexOf('.', TxtValue.SelectionStart);
-                                this._ci = this._nextDot - 1;
+                                this._caretIndex = this._nextDot - 1;
                                 shift = 0;
                             }
                             else
@@ -335,7 +335,7 @@ namespace Fenlato.UI.Framework
                     _handlingCaret = false;
                     // The caret is placed only after _handlingCaret is cleared, so the selection
                     // handler can snap it onto the digits.
-                    TxtValue.CaretIndex = this._ci + shift;
+                    TxtValue.CaretIndex = this._caretIndex + shift;
                     e.Handled = true;
                 }
                 _nextDot = TxtValue.Text.IndexOf('.', TxtValue.CaretIndex);
@@ -431,11 +431,11 @@ namespace Fenlato.UI.Framework
                                     + formatPart(strArray[2].Trim()) + "." 
                                     + formatPart(strArray[3].Trim());
                             _handlingCaret = true;
-                            _ci = TxtValue.CaretIndex;
+                            _caretIndex = TxtValue.CaretIndex;
                             TxtValue.Text = _result;
                             SetValue(IpProperty, TxtValue.Text.Replace(" ", ""));
                             _handlingCaret = false;
-                            TxtValue.CaretIndex = _ci + lenth;
+                            TxtValue.CaretIndex = _caretIndex + lenth;
                         }
 
                         e.Handled = true;

@@ -21,7 +21,7 @@ namespace Fenlato.UI.Framework
     /// While true, valueChangedCallback leaves the text box as typed instead of rewriting it from
     /// Value.
     /// </summary>
-    private bool _internlChange = false;
+    private bool _internalChange = false;
 
     public NumericTextBox()
     {
@@ -77,9 +77,9 @@ namespace Fenlato.UI.Framework
       {
         // Double.Parse uses the current culture, so the accepted decimal separator depends on it.
         double number = Double.Parse(text);
-        _internlChange = false;
+        _internalChange = false;
         Value = number;
-        _internlChange = false;
+        _internalChange = false;
       }
       catch { }
     }
@@ -169,9 +169,9 @@ namespace Fenlato.UI.Framework
           double number;
           if (double.TryParse(TxtValue.Text, out number))
           {
-            _internlChange = true;
+            _internalChange = true;
             Value = number;
-            _internlChange = false;
+            _internalChange = false;
           }
         }
       }
@@ -204,9 +204,9 @@ namespace Fenlato.UI.Framework
         // typing stay put.
         if (val >= Min && val <= Max)
         {
-          _internlChange = true;
+          _internalChange = true;
           Value = val;
-          _internlChange = false;
+          _internalChange = false;
         }
         else
         {
@@ -222,9 +222,9 @@ namespace Fenlato.UI.Framework
       }
       catch
       {
-        _internlChange = true;
+        _internalChange = true;
         Value = double.NaN;
-        _internlChange = false;
+        _internalChange = false;
       }
     }
 
@@ -398,7 +398,7 @@ namespace Fenlato.UI.Framework
         return;
 
       // Skipped during typing so the text box keeps the user's own formatting and caret position.
-      if (!ctrl._internlChange)
+      if (!ctrl._internalChange)
         ctrl.TxtValue.Text = e.NewValue.ToString();
     }
     public static DependencyProperty ValueProperty;
