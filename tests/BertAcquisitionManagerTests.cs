@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Client.Tests
 {
-    /// <summary>Jobs 1 to 7: the instrument API through BertAcquisitionManager, against the board driver's stand-in.</summary>
+    /// <summary>Connection, configuration, channels, amplitude, monitors, BER and error insertion through BertAcquisitionManager, against the board driver's stand-in.</summary>
     public class BertAcquisitionManagerTests
     {
         internal static BertAcquisitionManager Connected()

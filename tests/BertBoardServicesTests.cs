@@ -5,7 +5,7 @@ using static Client.Tests.BertAcquisitionManagerTests;
 
 namespace Client.Tests
 {
-    /// <summary>Jobs 8 to 14 through BertAcquisitionManager, against the board driver's stand-in.</summary>
+    /// <summary>Calibration, histogram, FW options, noise, transceiver, jitter and licence through BertAcquisitionManager, against the board driver's stand-in.</summary>
     public class BertBoardServicesTests
     {
         [Fact]

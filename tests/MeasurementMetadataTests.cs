@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Client.Tests
 {
-    /// <summary>Job 15: each measurement's description, display order, format and unit, as a results table reads them.</summary>
+    /// <summary>Each measurement's description, display order, format and unit, as a results table reads them.</summary>
     public class MeasurementMetadataTests
     {
         internal static FieldInfo Field(MEASUREMENTSCONTROL m) => typeof(MEASUREMENTSCONTROL).GetField(m.ToString());
